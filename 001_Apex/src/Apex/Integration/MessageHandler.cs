@@ -1,0 +1,7 @@
+namespace Apex.Integration
+{
+	/// <summary>
+	/// Handles a window message. The returned value tells whether the message was handled.
+	/// </summary>
+	internal delegate bool MessageHandler( Message message );
+}

@@ -1,0 +1,11 @@
+using System.Runtime.InteropServices;
+
+[ComVisible(false)]
+public interface IMouseCaptureHandler
+{
+	/// <summary>
+	/// These return void, so unlike the other handlers they cannot report a result.
+	/// </summary>
+	void OnCaptureStart(v6 sender);
+	void OnCaptureEnd(v6 sender);
+}

@@ -1,0 +1,7 @@
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// Exposed as a delegate type, so subscribers attach methods that take wj arguments.
+/// </summary>
+[ComVisible(false)]
+public delegate void InkEventHandler(object sender, wj e);

@@ -1,0 +1,128 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.InteropServices;
+using SylaTo;
+
+[ComVisible(false)]
+public class LayerVisibility
+{
+	private int floorCount;
+
+	private int sectionCount;
+
+	private readonly SketchDocument document;
+
+	private BitArray floorVisible;
+
+	private readonly Dictionary<int, NameList<string>> layersByFloor;
+
+	private readonly Dictionary<int, NameList<string>> layersBySection;
+
+	private BitArray sectionVisible;
+
+	public int FloorCount
+	{
+		get { return floorCount; }
+		set { floorCount = value; }
+	}
+
+	public int SectionCount
+	{
+		get { return sectionCount; }
+		set { sectionCount = value; }
+	}
+
+	public BitArray SectionVisibility()
+	{
+		return new BitArray(sectionVisible);
+	}
+
+	public BitArray FloorVisibility()
+	{
+		return new BitArray(floorVisible);
+	}
+
+	public LayerVisibility(SketchDocument document)
+	{
+		this.document = document;
+		// Indexed directly by section number from 1, so valid sections are 1 to 19 and floors 1 to
+		// 99; a higher count throws here.
+		sectionVisible = new BitArray(20, defaultValue: true);
+		floorVisible = new BitArray(100, defaultValue: true);
+		layersByFloor = new Dictionary<int, NameList<string>>();
+		layersBySection = new Dictionary<int, NameList<string>>();
+		foreach (LayerProperties item in this.document.ak())
+		{
+			// Each layer is filed under one section and under every floor its name lists.
+			LayerKeyParser k = LayerKeyParser.a(item.Name);
+			NameList<string> value;
+			if (layersBySection.TryGetValue(k.a(), out value))
+			{
+				value.a(item.Name);
+			}
+			else
+			{
+				layersBySection.Add(k.a(), new NameList<string>(new string[1] { item.Name }));
+			}
+			foreach (int item2 in k.b())
+			{
+				NameList<string> value2;
+				if (layersByFloor.TryGetValue(item2, out value2))
+				{
+					value2.a(item.Name);
+					continue;
+				}
+				layersByFloor.Add(item2, new NameList<string>(new string[1] { item.Name }));
+			}
+		}
+	}
+
+	public void SetSectionVisible(int section, bool visible)
+	{
+		if (section < 1 || section > SectionCount)
+		{
+			throw new ArgumentOutOfRangeException("section");
+		}
+		// The flag is only written, and the edit begun, when the requested state differs, so a
+		// repeated call records no empty undoable edit.
+		if (visible != sectionVisible[section])
+		{
+			bool hidden = !visible;
+			document.bm();
+			((CommandHost)document).a(new ValueCommand<bool>(visible, value =>
+			{
+				// Applying the command stores the value and returns its opposite, which is what
+				// undo then applies.
+				sectionVisible[section] = value;
+				return !value;
+			}));
+			// Throws KeyNotFoundException if no layer name parsed to this section.
+			document.ak().b(from s in layersBySection[section]
+				select new LayerProperties(s, hidden));
+			document.EndEdit();
+		}
+	}
+
+	public void SetFloorVisible(int floor, bool visible)
+	{
+		if (floor < 1 || floor > FloorCount)
+		{
+			throw new ArgumentOutOfRangeException("floor");
+		}
+		if (visible != floorVisible[floor])
+		{
+			bool hidden = !visible;
+			document.bm();
+			((CommandHost)document).a(new ValueCommand<bool>(visible, value =>
+			{
+				floorVisible[floor] = value;
+				return !value;
+			}));
+			document.ak().b(from s in layersByFloor[floor]
+				select new LayerProperties(s, hidden));
+			document.EndEdit();
+		}
+	}
+}
