@@ -18,7 +18,7 @@ internal class CadLine : CadEntityBase
 	{
 	}
 
-	internal sealed override oj BuildGeometry(CoordinateTransform transform)
+	internal sealed override AxfEntity BuildGeometry(CoordinateTransform transform)
 	{
 		LineSnapshot okVar = GeometryFactory.f(CadEntity);
 		// Both endpoints are mapped through the same transform, so start and end stay in one

@@ -6,10 +6,10 @@ public interface IDragDropTarget
 {
 	/// <summary>
 	/// DragEventArgs is fully qualified because this file does not import Windows Forms;
-	/// OnDragCancel gets only plain EventArgs.
+	/// HandleDragLeave gets only plain EventArgs.
 	/// </summary>
-	bool OnDragEnterItem(ViewContext context, System.Windows.Forms.DragEventArgs e);
-	bool OnDragLeaveItem(ViewContext context, System.Windows.Forms.DragEventArgs e);
-	bool OnDragCancel(ViewContext context, EventArgs e);
-	bool OnDropItem(ViewContext context, System.Windows.Forms.DragEventArgs e);
+	bool HandleDragEnter(ViewContext context, System.Windows.Forms.DragEventArgs e);
+	bool HandleDragOver(ViewContext context, System.Windows.Forms.DragEventArgs e);
+	bool HandleDragLeave(ViewContext context, EventArgs e);
+	bool HandleDrop(ViewContext context, System.Windows.Forms.DragEventArgs e);
 }

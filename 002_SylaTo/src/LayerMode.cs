@@ -38,5 +38,10 @@ public enum LayerMode
 	/// <summary>
 	/// 0x3FFFF sets all eighteen bits, from Visible 0x1 through Rotated 0x20000.
 	/// </summary>
-	AllOptions = 0x3FFFF
+	AllOptions = 0x3FFFF,
+	/// <summary>
+	/// Drawing layers of the renderer, on bits above AllOptions.
+	/// </summary>
+	Overlay = 0x40000,
+	Background = 0x80000
 }

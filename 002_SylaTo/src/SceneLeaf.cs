@@ -18,8 +18,8 @@ public override global::System.Collections.IEnumerator GetEnumerator() {
 // when the item is null.
 return new object[] { item }.GetEnumerator();
 }
-public override void acp(SceneVisitor visitor) {
+public override void Accept(SceneVisitor visitor) {
 // Double dispatch: passes this leaf so the visitor handles it as a SceneLeaf.
-visitor.adv(this);
+visitor.VisitLeaf(this);
 }
 }

@@ -21,5 +21,19 @@ public enum ViewChangeFlags
 	/// </summary>
 	IncludeAll = 0x200,
 	TextAndLines = 0x6,
-	ImagesAndDimensions = 0x18
+	ImagesAndDimensions = 0x18,
+	/// <summary>
+	/// The names the view reports its changes under, on the same bits.
+	/// </summary>
+	Pan = 0x1,
+	ZoomIn = 0x2,
+	ZoomOut = 0x4,
+	UnitsIncreased = 0x8,
+	UnitsDecreased = 0x10,
+	WidthIncreased = 0x20,
+	WidthDecreased = 0x40,
+	HeightIncreased = 0x80,
+	HeightDecreased = 0x100,
+	DeviceChanged = 0x200,
+	AdjustZoom = 0x6
 }

@@ -1,0 +1,9 @@
+namespace Apex.UI.Input
+{
+    /// <summary>
+    /// A device that input comes from.
+    /// </summary>
+    public interface IInputSource
+    {
+    }
+}

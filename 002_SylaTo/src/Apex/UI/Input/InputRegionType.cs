@@ -1,0 +1,12 @@
+namespace Apex.UI.Input
+{
+    /// <summary>
+    /// The shape of a hit region.
+    /// </summary>
+    public enum InputRegionType
+    {
+        Circle,
+        Rectangle,
+        LineSegment
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The geometry record that a CAD entity of the scene edits.
+/// </summary>
+public interface IEntityRecord
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Contract named by the program's views and forms.
+/// </summary>
+public interface IValidatable
+{
+}

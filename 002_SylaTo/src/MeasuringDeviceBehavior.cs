@@ -1,0 +1,7 @@
+/// <summary>
+/// How a measuring device's readings are taken into the sketch.
+/// </summary>
+public enum MeasuringDeviceBehavior
+{
+    Interactive
+}

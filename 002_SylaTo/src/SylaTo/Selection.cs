@@ -1,0 +1,9 @@
+namespace SylaTo
+{
+	/// <summary>
+	/// The items selected in a measure session.
+	/// </summary>
+	public sealed class Selection
+	{
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the program's tools.
+/// </summary>
+public abstract class ToolBase
+{
+}

@@ -1,0 +1,88 @@
+using System;
+using Apex.CAD.SceneGraph;
+using Apex.UI.Input;
+using SylaTo;
+
+/// <summary>
+/// Holds what the program's tools work with: the canvas, its zoom, the scene it draws, the
+/// measuring device's link, the input processing and the open sketch and page.
+/// </summary>
+internal sealed class ToolHost
+{
+    private string status = "";
+
+    public ToolHost()
+    {
+        Scene = new EntityContext("scene");
+        ZoomArea = new ZoomArea();
+        Serial = new Apex.Disto.SerialLink();
+        Input = new InputProcessing(this);
+        View = new CanvasView(this);
+    }
+
+    public CanvasView View { get; private set; }
+
+    public ZoomArea ZoomArea { get; private set; }
+
+    public EntityContext Scene { get; private set; }
+
+    public Apex.Disto.SerialLink Serial { get; private set; }
+
+    public InputProcessing Input { get; private set; }
+
+    public SketchDocument Document { get; private set; }
+
+    public SketchPage Page { get; private set; }
+
+    /// <summary>
+    /// The scene of the open page.
+    /// </summary>
+    public PageScene PageScene { get; private set; }
+
+    public event EventHandler StatusChanged;
+
+    public string Status
+    {
+        get { return status; }
+        set
+        {
+            status = value ?? "";
+            StatusChanged?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    /// <summary>
+    /// Shows the first page of a sketch and fits it into the canvas.
+    /// </summary>
+    public void Open(SketchDocument document)
+    {
+        if (Document != null)
+        {
+            Document.Changed -= OnDocumentChanged;
+        }
+        Document = document;
+        Page = document.GetPages().Count != 0 ? document.GetPages().GetAt(0) : document.AddPage(new SketchPage2());
+        Document.Changed += OnDocumentChanged;
+        Rebuild();
+        View.FitPage();
+    }
+
+    /// <summary>
+    /// Builds the open page's scene again, after its content changed.
+    /// </summary>
+    public void Rebuild()
+    {
+        if (PageScene != null)
+        {
+            Scene.RemoveChild(PageScene.Root);
+        }
+        PageScene = new PageScene(Document, Page);
+        Scene.AddChild(PageScene.Root);
+        View.Invalidate();
+    }
+
+    private void OnDocumentChanged(object sender, EventArgs e)
+    {
+        Rebuild();
+    }
+}
