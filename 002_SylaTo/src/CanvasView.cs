@@ -105,15 +105,16 @@ internal sealed class CanvasView : Control
     }
 
     /// <summary>
-    /// Takes the page's scale as units per inch and its print size as the print area, centred on
-    /// the drawing, and fits the drawing, or the print area when the page is empty.
+    /// Takes the page's scale, the ratio of the real size to the printed size, for the drawing
+    /// units per printed inch, and its print size as the print area, centred on the drawing; then
+    /// fits the drawing, or the print area when the page is empty.
     /// </summary>
     public void FitPage()
     {
         SketchPage2 page = host.Page.Source;
         if (page.Scale > 0d)
         {
-            view.UnitsPerWidth = (float)page.Scale;
+            view.UnitsPerWidth = (float)(page.Scale * SylaTo.SketchLength.PerInch(host.Document.GetUnits()));
         }
         double minX, minY, maxX, maxY;
         view.GetExtents(host.Scene, out minX, out minY, out maxX, out maxY);
