@@ -1,0 +1,91 @@
+using System.Drawing;
+using Apex.CAD.SceneGraph;
+using Xunit;
+
+public class DrawingViewTests
+{
+    private static DrawingView View(int width = 200, int height = 100, float dpi = 96f)
+    {
+        return new DrawingView(new RenderTarget(new Rectangle(0, 0, width, height), new SizeF(dpi, dpi)));
+    }
+
+    private static EntityContext Scene()
+    {
+        EntityContext scene = new EntityContext("scene");
+        scene.Modifiers.Add(new ColorCommand(Color.Red));
+        scene.Entities.Add(new Polyline2(new[] { new Point2D(20, 50), new Point2D(180, 50) }, false));
+        return scene;
+    }
+
+    [Fact]
+    public void PageRendersOnABitmapWithBackgroundLineAndPrintAreaShading()
+    {
+        DrawingView view = View();
+        view.WorldOrigin = new Point2D(10, -10);
+        view.WorldSize = new CoordinateTransform(100 / 96d, 200 / 96d);
+        using (Bitmap bitmap = new Bitmap(200, 100))
+        using (Graphics graphics = Graphics.FromImage(bitmap))
+        {
+            view.Render(Scene(), Color.White, graphics);
+            Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(60, 20).ToArgb());
+            Color line = bitmap.GetPixel(60, 49);
+            Assert.True(line.R > 200 && line.G < 80, line.ToString());
+            Color shaded = bitmap.GetPixel(150, 20);
+            Assert.True(shaded.R < 255 && shaded.R > 200 && shaded.R == shaded.B, shaded.ToString());
+        }
+    }
+
+    [Fact]
+    public void FitToZoomsAndPansOntoTheExtents()
+    {
+        DrawingView view = View();
+        ViewChangeFlags flags = view.FitTo(0, 0, 50, 25, ViewChangeFlags.Pan | ViewChangeFlags.AdjustZoom, 0f);
+        Assert.Equal(ViewChangeFlags.Pan | ViewChangeFlags.ZoomIn, flags);
+        Assert.Equal(4f, view.ZoomFactor, 3);
+        Assert.Equal(96f, view.UnitsPerWidth);
+        Assert.Equal(ViewChangeFlags.None, view.FitTo(double.PositiveInfinity, 0, 0, 0, ViewChangeFlags.Pan, 0f));
+
+        flags = View().FitTo(0, 0, 400, 100, ViewChangeFlags.UnitsIncreased, 0f);
+        Assert.Equal(ViewChangeFlags.UnitsIncreased, flags);
+    }
+
+    [Fact]
+    public void EyeToDeviceAndBackKeepsThePoint()
+    {
+        DrawingView view = View();
+        view.ZoomFactor = 2.5f;
+        Point2D eye = new Point2D(12.25, -3.5);
+        Point2D device = view.Transform(Space.Device, Space.Eye, eye);
+        Point2D back = view.Transform(Space.Eye, Space.Device, device);
+        Assert.Equal(eye.X, back.X, 9);
+        Assert.Equal(eye.Y, back.Y, 9);
+        Assert.Equal(new Point2D(0, 99), View().Transform(Space.Device, Space.Eye, new Point2D(0, 0)));
+    }
+
+    [Fact]
+    public void GridStepFollowsTheCommentsExample()
+    {
+        DrawingView view = View(1000, 500, 1000f);
+        view.ViewShow(view.DeviceRectangle, 1000f, 1f, Point2D.Origin);
+        Assert.Equal(100f, view.GridStepScale);
+    }
+
+    [Fact]
+    public void FindItemsFindsTheLineUnderAPoint()
+    {
+        DrawingView view = View();
+        EntityContext scene = Scene();
+        Assert.Single(view.FindItems(scene, new Point2D(100, 52)));
+        Assert.Empty(view.FindItems(scene, new Point2D(100, 90)));
+    }
+
+    [Fact]
+    public void CadLineIsBuiltThroughOneTransform()
+    {
+        CadLine line = new CadLine(new LineDefinition(1, 2, 3, 4));
+        line.CadEntity = new LineSnapshot { Layer = "S1 Walls" };
+        LineSnapshot built = (LineSnapshot)line.BuildGeometry(new CoordinateTransform(2, 3));
+        Assert.Equal(new double[] { 2, 6, 6, 12 }, new[] { built.a.X, built.a.Y, built.b.X, built.b.Y });
+        Assert.Equal("S1 Walls", built.Layer);
+    }
+}
