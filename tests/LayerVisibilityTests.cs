@@ -1,0 +1,49 @@
+using System;
+using System.Linq;
+using SylaTo;
+using Xunit;
+
+public class LayerVisibilityTests
+{
+    private static SketchDocument Document()
+    {
+        SketchDocument document = SketchDocument.New();
+        document.ak().Add(new LayerProperties("S1 F1 Walls", false));
+        document.ak().Add(new LayerProperties("S1 F2 Doors", false));
+        document.ak().Add(new LayerProperties("S2 F1 F2 Stairs", false));
+        return document;
+    }
+
+    private static string[] Hidden(SketchDocument document)
+    {
+        return document.ak().Where(l => l.Hidden).Select(l => l.Name).ToArray();
+    }
+
+    [Fact]
+    public void HidingASectionIsOneUndoableEdit()
+    {
+        SketchDocument document = Document();
+        LayerVisibility layers = new LayerVisibility(document) { SectionCount = 2, FloorCount = 2 };
+        layers.SetSectionVisible(1, false);
+        layers.SetSectionVisible(1, false);
+        Assert.Equal(new[] { "S1 F1 Walls", "S1 F2 Doors" }, Hidden(document));
+        Assert.False(layers.SectionVisibility()[1]);
+        document.Undo();
+        Assert.Empty(Hidden(document));
+        Assert.True(layers.SectionVisibility()[1]);
+        Assert.False(document.CanUndo());
+        document.Redo();
+        Assert.Equal(2, Hidden(document).Length);
+    }
+
+    [Fact]
+    public void FloorsAndRangesFollowTheRules()
+    {
+        SketchDocument document = Document();
+        LayerVisibility layers = new LayerVisibility(document) { SectionCount = 2, FloorCount = 2 };
+        layers.SetFloorVisible(2, false);
+        Assert.Equal(new[] { "S1 F2 Doors", "S2 F1 F2 Stairs" }, Hidden(document));
+        Assert.Throws<ArgumentOutOfRangeException>(() => layers.SetSectionVisible(3, false));
+        Assert.Throws<ArgumentOutOfRangeException>(() => layers.SetFloorVisible(0, false));
+    }
+}
