@@ -1,0 +1,119 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Apex.CAD.SceneGraph;
+using Apex.UI.Input;
+using Microsoft.Ink;
+using SylaTo;
+using Xunit;
+
+public class AlignmentTests
+{
+    private sealed class Setup
+    {
+        public RibbonHostForm Form = new RibbonHostForm();
+        public AlignmentOverlay Overlay;
+        public AlignmentOverlay.AlignmentTool Tool;
+        public List<string> Events = new List<string>();
+
+        public Setup(params Vertex2D[] points)
+        {
+            Form.Show();
+            Application.DoEvents();
+            SketchDocument document = SketchDocument.New();
+            document.GetPages().GetAt(0).Source.Entities.Add(SketchFileTests.Square(0, 0, 40));
+            Host.Open(document);
+            Overlay = new AlignmentOverlay(Host);
+            VertexGroup group = new VertexGroup();
+            foreach (Vertex2D point in points)
+            {
+                group.Add(point);
+                Overlay.RegisterGuide(point);
+            }
+            Overlay.AddGroup(group, 0);
+            Overlay.RebuildGuides();
+            Overlay.ShowOverlay();
+            Tool = Overlay.CreateTool();
+            Tool.Committed += (s, e) => Events.Add("committed " + e.Item.X);
+            Tool.Cancelled += (s, e) => Events.Add("cancelled " + e.Item.X);
+            Host.Input.Attach(Tool);
+            Host.View.Decorate(Tool.CreateSnapTransform());
+        }
+
+        public ToolHost Host { get { return Form.Host; } }
+
+        /// <summary>Moves the cursor to a page point shifted by pixels; returns where it maps.</summary>
+        public Point2D Move(double x, double y, int dx = 0, int dy = 0)
+        {
+            System.Drawing.Point client = Host.View.ToClient(new Point2D(x, y));
+            client.Offset(dx, dy);
+            Host.Input.MouseMove(client);
+            return Host.View.ToDeviceCoords(new Point2D(client.X, client.Y));
+        }
+    }
+
+    [Fact]
+    public void CursorSnapsToGuidesAndPoints()
+    {
+        Setup s = new Setup(new Vertex2D(0, 0), new Vertex2D(40, 30));
+        Point2D near = s.Move(40, 15, 4, 0);
+        Assert.Equal(40, near.X);
+        Assert.NotEqual(15, near.Y, 6);
+        Assert.InRange(near.Y, 13, 17);
+        Point2D crossing = s.Move(40, 0, 3, -3);
+        Assert.Equal(new Point2D(40, 0), crossing);
+        Assert.Equal(new Point2D(40, 30), s.Move(40, 30, 2, 2));
+        s.Overlay.Clear();
+        s.Host.Input.MouseMove(new System.Drawing.Point(1, 1));
+        Point2D free = s.Move(40, 15, 4, 0);
+        Assert.NotEqual(40, free.X);
+        s.Form.Dispose();
+    }
+
+    [Fact]
+    public void HitsPreferPriorityAndCommitOnlyWhenTheLinkIsIdle()
+    {
+        AlignmentAnchor anchor = new AlignmentAnchor(10.5, 10, 90, DimensionOrientation.Both, CoordinateTransform.Empty);
+        Setup s = new Setup(new Vertex2D(10, 10), anchor);
+        s.Move(10, 10);
+        Assert.Same(anchor, s.Tool.PointOverConstrainedPoint);
+
+        s.Host.Serial.ExpectingResponse = true;
+        s.Host.Input.DeviceTrigger(null);
+        s.Host.Input.Measured(new Apex.Disto.MeasuredEventArgs(Apex.Disto.DeviceKey.Key3, 2));
+        Assert.Empty(s.Events);
+        s.Host.Serial.ExpectingResponse = false;
+        s.Host.Input.Measured(new Apex.Disto.MeasuredEventArgs(Apex.Disto.DeviceKey.Key1, 2));
+        s.Host.Input.DeviceTrigger(null);
+        s.Host.Input.Measured(new Apex.Disto.MeasuredEventArgs(Apex.Disto.DeviceKey.Key3, 2));
+        Assert.Equal(new[] { "committed 10.5", "committed 10.5" }, s.Events);
+        s.Form.Dispose();
+    }
+
+    [Fact]
+    public void InkTapCancelsAndForwardsOneStrokeWhileADragCommits()
+    {
+        Setup s = new Setup(new Vertex2D(5, 5));
+        InkInputDevice pen = new InkInputDevice();
+        s.Move(5, 5);
+        s.Host.Input.CursorDown(pen, new InkCollectorCursorDownEventArgs());
+        s.Host.Input.SystemGesture(pen, new InkCollectorSystemGestureEventArgs(SystemGesture.Tap));
+        s.Host.Input.Stroke(pen, new InkCollectorStrokeEventArgs());
+        s.Host.Input.Stroke(pen, new InkCollectorStrokeEventArgs());
+        Assert.Single(pen.Strokes);
+        s.Host.Input.CursorDown(pen, new InkCollectorCursorDownEventArgs());
+        s.Host.Input.SystemGesture(pen, new InkCollectorSystemGestureEventArgs(SystemGesture.Drag));
+        Assert.Equal(new[] { "cancelled 5", "committed 5" }, s.Events);
+        s.Form.Dispose();
+    }
+
+    [Fact]
+    public void FindPointAtTakesTheNearestOtherPoint()
+    {
+        Setup s = new Setup(new Vertex2D(0, 0), new Vertex2D(1, 1), new Vertex2D(3, 0));
+        CoordinateTransform tolerance = new CoordinateTransform(2, 2);
+        Assert.Equal(1, s.Overlay.FindPointAt(new Point2D(0, 0), tolerance).X);
+        Assert.Equal(3, s.Overlay.FindPointAt(new Point2D(2.5, 0), tolerance).X);
+        Assert.Null(s.Overlay.FindPointAt(new Point2D(10, 10), tolerance));
+        s.Form.Dispose();
+    }
+}
