@@ -11,7 +11,7 @@ using Xunit;
 
 public class PortalTests
 {
-    private static int FreePort()
+    internal static int FreePort()
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();

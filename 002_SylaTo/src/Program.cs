@@ -13,6 +13,7 @@ internal static class Program
         log4net.Config.BasicConfigurator.Configure();
         Application.EnableVisualStyles();
         using (RibbonHostForm form = new RibbonHostForm())
+        using (form.StartWebIntegration(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Nexus.IntegrationWeb.WebIntegration.ConfigurationFile)))
         {
             if (args.Length > 0)
             {

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Apex.CAD.SceneGraph;
 using log4net;
+using Nexus.IntegrationWeb;
 using Nexus.Portal;
 using Nexus.Properties;
 using SylaTo;
@@ -85,6 +86,8 @@ internal partial class RibbonHostForm
 
     private readonly ToolStripMenuItem alignItem = new ToolStripMenuItem("&Align");
 
+    private readonly SketchEventSink events = new SketchEventSink();
+
     private LayerVisibility layers;
 
     private AlignmentOverlay overlay;
@@ -128,6 +131,7 @@ internal partial class RibbonHostForm
         Controls.Add(menu);
         MainMenuStrip = menu;
         ShowDocument(SketchDocument.New());
+        FormClosed += (s, e) => events.OnClosed();
     }
 
     internal ToolHost Host
@@ -176,14 +180,44 @@ internal partial class RibbonHostForm
         }
     }
 
+    /// <summary>
+    /// Starts serving the open sketch to web pages, as the configuration file says; a service
+    /// that cannot start is logged and the program goes on without it.
+    /// </summary>
+    public IDisposable StartWebIntegration(string configurationPath)
+    {
+        try
+        {
+            return new WebIntegration(WebIntegration.LoadConfiguration(configurationPath), () => host.Document, events);
+        }
+        catch (Exception e)
+        {
+            ddd.Error("The web integration could not start", e);
+            return null;
+        }
+    }
+
     private void ShowDocument(SketchDocument document)
     {
         SetAlignment(false);
+        if (host.Document != null)
+        {
+            host.Document.Changed -= OnDocumentChanged;
+            events.OnClosed();
+        }
         host.Open(document);
+        document.Changed += OnDocumentChanged;
+        events.Document = document;
+        events.OnLoaded();
         layers = new LayerVisibility(document);
         FillLayerMenu(sectionsMenu, k => new[] { k.a() }, n => layers.SectionVisibility()[n], (n, v) => layers.SetSectionVisible(n, v), c => layers.SectionCount = c);
         FillLayerMenu(floorsMenu, k => k.b(), n => layers.FloorVisibility()[n], (n, v) => layers.SetFloorVisible(n, v), c => layers.FloorCount = c);
         Text = "Sketch - " + (document.FileName == null ? "Untitled" : Path.GetFileName(document.FileName));
+    }
+
+    private void OnDocumentChanged(object sender, EventArgs e)
+    {
+        events.OnModified();
     }
 
     /// <summary>
@@ -227,6 +261,7 @@ internal partial class RibbonHostForm
         {
             host.PageScene.WriteBack();
             host.Document.Save(path);
+            events.OnSaved();
             Text = "Sketch - " + Path.GetFileName(path);
         }
         catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is InvalidFormatException)
