@@ -17,7 +17,7 @@ internal static class Program
         {
             if (args.Length > 0)
             {
-                form.OpenFile(args[0]);
+                form.Shown += (sender, e) => form.OpenFile(args[0]);
             }
             Application.Run(form);
         }
