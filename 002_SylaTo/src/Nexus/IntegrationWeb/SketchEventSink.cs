@@ -110,6 +110,7 @@ namespace Nexus.IntegrationWeb
 
 		public void DoEvents()
 		{
+			System.Windows.Forms.Application.DoEvents();
 		}
 	}
 }

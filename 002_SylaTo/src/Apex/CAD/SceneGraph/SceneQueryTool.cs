@@ -6,7 +6,7 @@ using System.Linq;
 namespace Apex.CAD.SceneGraph
 {
     /// <summary>
-    /// Finds the graphic items of a scene that pass within a tolerance of a point.
+    /// Finds the graphic items of a scene that pass within a tolerance of a point, in eye units.
     /// </summary>
     public sealed class SceneQueryTool : SceneVisitor
     {
@@ -47,7 +47,7 @@ namespace Apex.CAD.SceneGraph
 
         private double Distance(GraphicItem item)
         {
-            List<Point2D> points = item.GetPoints().ToList();
+            List<Point2D> points = item.GetPoints().Select(p => view.Transform(Space.Eye, Space.Local, p)).ToList();
             if (!(item is Geometry) || points.Count < 2)
             {
                 return points.Count == 0 ? double.PositiveInfinity : points.Min(p => p.DistanceTo(point));

@@ -13,11 +13,17 @@ namespace Apex.UI.Input
     {
         private readonly HitRegionIndex regions;
 
+        private readonly bool constrainsToPoints;
+
         private PointF cursorPoint;
 
-        protected DragBehavior(HitRegionIndex regions, float scale, bool capturesPoints)
+        /// <summary>
+        /// A behaviour that constrains to points reports the point under the cursor.
+        /// </summary>
+        protected DragBehavior(HitRegionIndex regions, float scale, bool constrainsToPoints)
         {
             this.regions = regions;
+            this.constrainsToPoints = constrainsToPoints;
             Scale = scale;
         }
 
@@ -35,7 +41,7 @@ namespace Apex.UI.Input
         /// </summary>
         public object PointOverConstrainedPoint
         {
-            get { return Cursor is RectangularRegion ? Cursor.Cookie : null; }
+            get { return constrainsToPoints && Cursor is RectangularRegion ? Cursor.Cookie : null; }
         }
 
         public virtual void OnAttach(InputProcessing processing)
