@@ -197,7 +197,7 @@ internal partial class RibbonHostForm
         }
     }
 
-    private void ShowDocument(SketchDocument document)
+    internal void ShowDocument(SketchDocument document)
     {
         SetAlignment(false);
         if (host.Document != null)
@@ -244,7 +244,7 @@ internal partial class RibbonHostForm
         menu.Enabled = found.Count != 0;
     }
 
-    private void SaveDocument(string path)
+    internal void SaveDocument(string path)
     {
         if (path == null)
         {

@@ -68,6 +68,16 @@ internal sealed class ToolHost
     }
 
     /// <summary>
+    /// Shows another page of the open sketch.
+    /// </summary>
+    public void ShowPage(int index)
+    {
+        Page = Document.GetPages().GetAt(index);
+        Rebuild();
+        View.FitPage();
+    }
+
+    /// <summary>
     /// Builds the open page's scene again, after its content changed.
     /// </summary>
     public void Rebuild()

@@ -36,12 +36,9 @@ namespace Apex.Integration.Client
       get { return new TagCollection( _proxy.Tags ); }
     }
 
-    /// <summary>
-    /// A copy sent to a client cannot remove the area on the server.
-    /// </summary>
     public void Delete()
     {
-      throw new NotSupportedException( "Areas are deleted through the sketch program." );
+      _proxy.Delete();
     }
 
     public IAreaBreakdown Breakdown()

@@ -22,5 +22,18 @@ namespace Apex.Integration.Server
     public TagProxy[] Tags = new TagProxy[0];
     public AreaProxy SubtractedFrom;
     public AreaProxy[] SubtractedAreas = new AreaProxy[0];
+
+    /// <summary>
+    /// Removes the area from its sketch; a copy sent away from the server has none.
+    /// </summary>
+    [NonSerialized]
+    internal Action Deleter;
+
+    public void Delete()
+    {
+      if ( Deleter == null )
+        throw new NotSupportedException( "This copy of the area is not connected to its sketch." );
+      Deleter();
+    }
   }
 }
