@@ -118,6 +118,8 @@ internal partial class RibbonHostForm
         menu.Items.Add(DropDown("&Edit",
             Command("&Undo", Keys.Control | Keys.Z, () => { if (host.Document.CanUndo()) host.Document.Undo(); }),
             Command("&Redo", Keys.Control | Keys.Y, () => { if (host.Document.CanRedo()) host.Document.Redo(); })));
+        sectionsMenu.DropDownOpening += (s, e) => ShowChecks(sectionsMenu, SectionVisible);
+        floorsMenu.DropDownOpening += (s, e) => ShowChecks(floorsMenu, FloorVisible);
         menu.Items.Add(DropDown("&View", sectionsMenu, floorsMenu));
         alignItem.CheckOnClick = true;
         alignItem.Click += (s, e) => SetAlignment(alignItem.Checked);
@@ -210,8 +212,8 @@ internal partial class RibbonHostForm
         events.Document = document;
         events.OnLoaded();
         layers = new LayerVisibility(document);
-        FillLayerMenu(sectionsMenu, k => new[] { k.a() }, n => layers.SectionVisibility()[n], (n, v) => layers.SetSectionVisible(n, v), c => layers.SectionCount = c);
-        FillLayerMenu(floorsMenu, k => k.b(), n => layers.FloorVisibility()[n], (n, v) => layers.SetFloorVisible(n, v), c => layers.FloorCount = c);
+        FillLayerMenu(sectionsMenu, k => new[] { k.a() }, SectionVisible, (n, v) => layers.SetSectionVisible(n, v), c => layers.SectionCount = c);
+        FillLayerMenu(floorsMenu, k => k.b(), FloorVisible, (n, v) => layers.SetFloorVisible(n, v), c => layers.FloorCount = c);
         Text = "Sketch - " + (document.FileName == null ? "Untitled" : Path.GetFileName(document.FileName));
     }
 
@@ -234,14 +236,28 @@ internal partial class RibbonHostForm
             item.Click += (s, e) => setVisible(number, !visible(number));
             menu.DropDownItems.Add(item);
         }
-        menu.DropDownOpening += (s, e) =>
-        {
-            foreach (ToolStripMenuItem item in menu.DropDownItems)
-            {
-                item.Checked = visible(int.Parse(item.Text));
-            }
-        };
         menu.Enabled = found.Count != 0;
+    }
+
+    private bool SectionVisible(int section)
+    {
+        return layers.SectionVisibility()[section];
+    }
+
+    private bool FloorVisible(int floor)
+    {
+        return layers.FloorVisibility()[floor];
+    }
+
+    /// <summary>
+    /// Ticks the items of the sections or floors that are shown, as the last edit or undo left them.
+    /// </summary>
+    private static void ShowChecks(ToolStripMenuItem menu, Func<int, bool> visible)
+    {
+        foreach (ToolStripMenuItem item in menu.DropDownItems)
+        {
+            item.Checked = visible(int.Parse(item.Text));
+        }
     }
 
     internal void SaveDocument(string path)
