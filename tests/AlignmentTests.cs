@@ -1,8 +1,9 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Apex.CAD.SceneGraph;
 using Apex.UI.Input;
-using Microsoft.Ink;
 using SylaTo;
 using Xunit;
 
@@ -78,32 +79,50 @@ public class AlignmentTests
         Assert.Same(anchor, s.Tool.PointOverConstrainedPoint);
 
         s.Host.Serial.ExpectingResponse = true;
-        s.Host.Input.DeviceTrigger(null);
-        s.Host.Input.Measured(new Apex.Disto.MeasuredEventArgs(Apex.Disto.DeviceKey.Key3, 2));
+        s.Host.Device.Trigger();
+        s.Host.Device.Measure(Apex.Disto.DeviceKey.Key3, 2);
         Assert.Empty(s.Events);
         s.Host.Serial.ExpectingResponse = false;
-        s.Host.Input.Measured(new Apex.Disto.MeasuredEventArgs(Apex.Disto.DeviceKey.Key1, 2));
-        s.Host.Input.DeviceTrigger(null);
-        s.Host.Input.Measured(new Apex.Disto.MeasuredEventArgs(Apex.Disto.DeviceKey.Key3, 2));
+        s.Host.Device.Measure(Apex.Disto.DeviceKey.Key1, 2);
+        s.Host.Device.Trigger();
+        s.Host.Device.Measure(Apex.Disto.DeviceKey.Key3, 2);
         Assert.Equal(new[] { "committed 10.5", "committed 10.5" }, s.Events);
         s.Form.Dispose();
     }
 
-    [Fact]
-    public void InkTapCancelsAndForwardsOneStrokeWhileADragCommits()
+    private static void Mouse(Control canvas, string what, MouseButtons button, System.Drawing.Point at)
     {
-        Setup s = new Setup(new Vertex2D(5, 5));
-        InkInputDevice pen = new InkInputDevice();
-        s.Move(5, 5);
-        s.Host.Input.CursorDown(pen, new InkCollectorCursorDownEventArgs());
-        s.Host.Input.SystemGesture(pen, new InkCollectorSystemGestureEventArgs(SystemGesture.Tap));
-        s.Host.Input.Stroke(pen, new InkCollectorStrokeEventArgs());
-        s.Host.Input.Stroke(pen, new InkCollectorStrokeEventArgs());
-        Assert.Single(pen.Strokes);
-        s.Host.Input.CursorDown(pen, new InkCollectorCursorDownEventArgs());
-        s.Host.Input.SystemGesture(pen, new InkCollectorSystemGestureEventArgs(SystemGesture.Drag));
-        Assert.Equal(new[] { "cancelled 5", "committed 5" }, s.Events);
-        s.Form.Dispose();
+        typeof(Control).GetMethod(what, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(canvas, new object[] { new MouseEventArgs(button, 1, at.X, at.Y, 0) });
+    }
+
+    [Fact]
+    public void MouseDragOnAPointCommitsItAndAClickCancels()
+    {
+        using (RibbonHostForm form = new RibbonHostForm())
+        {
+            form.Show();
+            Application.DoEvents();
+            SketchDocument document = SketchDocument.New();
+            document.GetPages().GetAt(0).Source.Entities.Add(SketchFileTests.Square(0, 0, 40));
+            form.ShowDocument(document);
+            ToolStripMenuItem tools = (ToolStripMenuItem)form.MainMenuStrip.Items[3];
+            tools.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "&Align").PerformClick();
+            CanvasView canvas = form.Host.View;
+            System.Drawing.Point at = canvas.ToClient(new Point2D(40, 40));
+            Mouse(canvas, "OnMouseMove", MouseButtons.None, at);
+            Mouse(canvas, "OnMouseDown", MouseButtons.Left, at);
+            at.Offset(8, 3);
+            Mouse(canvas, "OnMouseMove", MouseButtons.Left, at);
+            Mouse(canvas, "OnMouseUp", MouseButtons.Left, at);
+            Assert.Equal("Reference point 40, 40", form.Host.Status);
+
+            at = canvas.ToClient(new Point2D(0, 0));
+            Mouse(canvas, "OnMouseMove", MouseButtons.None, at);
+            Mouse(canvas, "OnMouseDown", MouseButtons.Left, at);
+            Mouse(canvas, "OnMouseUp", MouseButtons.Left, at);
+            Assert.Equal("", form.Host.Status);
+            Assert.Single(form.Host.Pen.Strokes);
+        }
     }
 
     [Fact]

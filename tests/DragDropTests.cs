@@ -24,13 +24,14 @@ public class DragDropTests
             DragEventArgs e = Drag(new DataObject(DataFormats.UnicodeText, "Porch"), screen.X, screen.Y);
             Assert.True(target.HandleDragEnter(context, e));
             Assert.Equal(DragDropEffects.Copy, e.Effect);
+            Assert.True(target.HandleDragOver(context, e));
+            Application.DoEvents();
             Assert.True(target.HandleDrop(context, e));
+            Application.DoEvents();
 
             SketchLabel label = host.Page.Source.Text[0];
-            Point2D expected = host.View.ToDeviceCoords(new Point2D(120, 80));
             Assert.Equal("Porch", label.Text);
-            Assert.Equal(expected.X, label.Position.X, 6);
-            Assert.Equal(expected.Y, label.Position.Y, 6);
+            Assert.Equal(new System.Drawing.Point(120, 80), host.View.ToClient(new Point2D(label.Position.X, label.Position.Y)));
             host.Document.Undo();
             Assert.Empty(host.Page.Source.Text);
         }

@@ -124,7 +124,8 @@ internal partial class RibbonHostForm
         alignItem.CheckOnClick = true;
         alignItem.Click += (s, e) => SetAlignment(alignItem.Checked);
         menu.Items.Add(DropDown("&Tools", alignItem, Command("&Upload Text Library", Keys.None, UploadTextLibraryToPortal)));
-        StatusStrip status = new StatusStrip();
+        // A fixed height, so the canvas keeps its size whether or not a status is shown.
+        StatusStrip status = new StatusStrip { AutoSize = false };
         status.Items.Add(statusLabel);
         host.StatusChanged += (s, e) => statusLabel.Text = host.Status;
         host.View.Dock = DockStyle.Fill;

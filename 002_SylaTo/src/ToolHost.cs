@@ -4,8 +4,9 @@ using Apex.UI.Input;
 using SylaTo;
 
 /// <summary>
-/// Holds what the program's tools work with: the canvas, its zoom, the scene it draws, the
-/// measuring device's link, the input processing and the open sketch and page.
+/// Holds what the program's tools work with: the canvas, its zoom, the scene it draws, the pen on
+/// the canvas, the measuring device and its link, the input processing and the open sketch and
+/// page.
 /// </summary>
 internal sealed class ToolHost
 {
@@ -18,6 +19,10 @@ internal sealed class ToolHost
         Serial = new Apex.Disto.SerialLink();
         Input = new InputProcessing(this);
         View = new CanvasView(this);
+        Pen = new InkInputDevice(View, Input);
+        Device = new Apex.Disto.MeasuringDevice();
+        Device.Triggered += (s, e) => Input.DeviceTrigger(null);
+        Device.Measured += (s, e) => Input.Measured(e);
     }
 
     public CanvasView View { get; private set; }
@@ -25,6 +30,10 @@ internal sealed class ToolHost
     public ZoomArea ZoomArea { get; private set; }
 
     public EntityContext Scene { get; private set; }
+
+    public InkInputDevice Pen { get; private set; }
+
+    public Apex.Disto.MeasuringDevice Device { get; private set; }
 
     public Apex.Disto.SerialLink Serial { get; private set; }
 
