@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 using Apex.CAD.SceneGraph;
 using Xunit;
 
@@ -32,6 +33,48 @@ public class DrawingViewTests
             Assert.True(line.R > 200 && line.G < 80, line.ToString());
             Color shaded = bitmap.GetPixel(150, 20);
             Assert.True(shaded.R < 255 && shaded.R > 200 && shaded.R == shaded.B, shaded.ToString());
+        }
+
+        SylaTo.SketchDocument document = SylaTo.SketchDocument.New();
+        document.GetPages().GetAt(0).Source.Entities.Add(SketchFileTests.Square(0, 0, 40));
+        EntityContext page = new PageScene(document, document.GetPages().GetAt(0)).Root;
+        view = View();
+        view.FitTo(page, ViewChangeFlags.Pan | ViewChangeFlags.AdjustZoom, 0.1f);
+        using (Bitmap bitmap = new Bitmap(200, 100))
+        using (Graphics graphics = Graphics.FromImage(bitmap))
+        {
+            view.Render(page, Color.White, graphics);
+            Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(100, 50).ToArgb());
+            Assert.Contains(Enumerable.Range(0, 200), x => bitmap.GetPixel(x, 50).R < 80);
+        }
+    }
+
+    [Fact]
+    public void SavedViewOpensAgain()
+    {
+        string path = System.IO.Path.GetTempFileName();
+        Point2D middle;
+        using (RibbonHostForm form = new RibbonHostForm())
+        {
+            form.Show();
+            SylaTo.SketchDocument document = SylaTo.SketchDocument.New();
+            document.GetPages().GetAt(0).Source.Entities.Add(SketchFileTests.Square(0, 0, 40));
+            form.ShowDocument(document);
+            DrawingView view = form.Host.View.Drawing;
+            view.ZoomFactor *= 3f;
+            view.ViewCenter = view.ViewCenter.Offset(new CoordinateTransform(5, -2));
+            middle = view.ViewCenter.Offset(CoordinateTransform.Scale(0.5, view.ViewSize));
+            form.SaveDocument(path);
+        }
+        using (RibbonHostForm form = new RibbonHostForm())
+        {
+            form.Show();
+            form.OpenFile(path);
+            DrawingView view = form.Host.View.Drawing;
+            Point2D opened = view.ViewCenter.Offset(CoordinateTransform.Scale(0.5, view.ViewSize));
+            Assert.Equal(form.Host.Page.Source.ViewZoom, view.ZoomFactor);
+            Assert.Equal(middle.X, opened.X, 1);
+            Assert.Equal(middle.Y, opened.Y, 1);
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using SylaTo;
 using Xunit;
 
@@ -45,5 +46,17 @@ public class LayerVisibilityTests
         Assert.Equal(new[] { "S1 F2 Doors", "S2 F1 F2 Stairs" }, Hidden(document));
         Assert.Throws<ArgumentOutOfRangeException>(() => layers.SetSectionVisible(3, false));
         Assert.Throws<ArgumentOutOfRangeException>(() => layers.SetFloorVisible(0, false));
+
+        document.ak().Add(new LayerProperties("S25 F100 Annex", false));
+        using (RibbonHostForm form = new RibbonHostForm())
+        {
+            form.ShowDocument(document);
+            ToolStripMenuItem view = (ToolStripMenuItem)form.MainMenuStrip.Items[2];
+            foreach (ToolStripMenuItem menu in view.DropDownItems)
+            {
+                menu.ShowDropDown();
+                Assert.Equal(new[] { "1", "2" }, menu.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+            }
+        }
     }
 }

@@ -107,7 +107,8 @@ internal sealed class CanvasView : Control
     /// <summary>
     /// Takes the page's scale, the ratio of the real size to the printed size, for the drawing
     /// units per printed inch, and its print size as the print area, centred on the drawing; then
-    /// fits the drawing, or the print area when the page is empty.
+    /// shows the page at its saved zoom and centre, or, when it has no saved zoom, fits the
+    /// drawing, or the print area when the page is empty.
     /// </summary>
     public void FitPage()
     {
@@ -133,9 +134,31 @@ internal sealed class CanvasView : Control
                 maxY = box.GetMaxY();
             }
         }
-        view.FitTo(minX, minY, maxX, maxY, ViewChangeFlags.Pan | ViewChangeFlags.AdjustZoom, 0.1f);
+        if (float.IsNaN(page.ViewZoom))
+        {
+            view.FitTo(minX, minY, maxX, maxY, ViewChangeFlags.Pan | ViewChangeFlags.AdjustZoom, 0.1f);
+        }
+        else
+        {
+            view.ZoomFactor = page.ViewZoom;
+            if (!double.IsNaN(page.ViewCenter.X))
+            {
+                // ViewCenter is the view box's lower left corner; the page keeps its middle.
+                view.ViewCenter = new Point2D(page.ViewCenter.X, page.ViewCenter.Y).Offset(CoordinateTransform.Scale(-0.5, view.ViewSize));
+            }
+        }
         UpdateZoomArea();
         Invalidate();
+    }
+
+    /// <summary>
+    /// Stores the view's zoom and centre in the open page, which opens at them again.
+    /// </summary>
+    public void StoreView()
+    {
+        Point2D middle = view.ViewCenter.Offset(CoordinateTransform.Scale(0.5, view.ViewSize));
+        host.Page.Source.ViewZoom = view.ZoomFactor;
+        host.Page.Source.ViewCenter = new SketchPoint(middle.X, middle.Y);
     }
 
     private void OnViewChanged(object sender, ViewEventArgs e)

@@ -6,8 +6,8 @@ using Apex.CAD.SceneGraph;
 using SylaTo;
 
 /// <summary>
-/// The scene of a sketch page: area boundaries outlined, the other entities stroked, texts and
-/// labels as text. Entities on hidden layers are left out. Line entities are shown as CAD lines,
+/// The scene of a sketch page: area boundaries outlined, the other entities stroked (closed
+/// polylines outlined without a fill), texts and labels as text. Entities on hidden layers are left out. Line entities are shown as CAD lines,
 /// which WriteBack puts into the page again.
 /// </summary>
 internal sealed class PageScene
@@ -31,6 +31,8 @@ internal sealed class PageScene
         areas.Modifiers.Add(new ColorCommand(Color.Transparent), new OutlineColorCommand(Color.Black), new OutlineWidthCommand(2d));
         EntityContext entities = new EntityContext("entities");
         entities.Modifiers.Add(new ColorCommand(Color.Black));
+        EntityContext outlines = new EntityContext("outlines");
+        outlines.Modifiers.Add(new ColorCommand(Color.Transparent), new OutlineColorCommand(Color.Black));
         EntityContext texts = new EntityContext("texts");
         texts.Modifiers.Add(new ColorCommand(Color.Black), new FontCommand("Arial", 1d, GraphicsUnit.World, FontStyle.Regular), new TextAlignmentCommand(Alignment.BottomLeft));
         for (int index = 0; index < source.Entities.Count; index++)
@@ -52,7 +54,8 @@ internal sealed class PageScene
             GraphicItem item = Convert(entity);
             if (item != null)
             {
-                (boundaries.Contains(index) ? areas : item is TextLabel ? texts : entities).Entities.Add(item);
+                Polyline2 shape = item as Polyline2;
+                (boundaries.Contains(index) ? areas : item is TextLabel ? texts : shape != null && shape.IsClosed ? outlines : entities).Entities.Add(item);
             }
         }
         foreach (SketchLabel label in source.Text)
@@ -63,6 +66,7 @@ internal sealed class PageScene
         }
         Root.AddChild(areas);
         Root.AddChild(entities);
+        Root.AddChild(outlines);
         Root.AddChild(texts);
     }
 

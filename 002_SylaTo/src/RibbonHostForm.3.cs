@@ -213,8 +213,8 @@ internal partial class RibbonHostForm
         events.Document = document;
         events.OnLoaded();
         layers = new LayerVisibility(document);
-        FillLayerMenu(sectionsMenu, k => new[] { k.a() }, SectionVisible, (n, v) => layers.SetSectionVisible(n, v), c => layers.SectionCount = c);
-        FillLayerMenu(floorsMenu, k => k.b(), FloorVisible, (n, v) => layers.SetFloorVisible(n, v), c => layers.FloorCount = c);
+        FillLayerMenu(sectionsMenu, k => new[] { k.a() }, layers.SectionVisibility().Length, SectionVisible, (n, v) => layers.SetSectionVisible(n, v), c => layers.SectionCount = c);
+        FillLayerMenu(floorsMenu, k => k.b(), layers.FloorVisibility().Length, FloorVisible, (n, v) => layers.SetFloorVisible(n, v), c => layers.FloorCount = c);
         Text = "Sketch - " + (document.FileName == null ? "Untitled" : Path.GetFileName(document.FileName));
     }
 
@@ -224,11 +224,12 @@ internal partial class RibbonHostForm
     }
 
     /// <summary>
-    /// One checkable item for each section or floor that the layer names list.
+    /// One checkable item for each section or floor that the layer names list, below the limit of
+    /// those that the layer visibility holds.
     /// </summary>
-    private void FillLayerMenu(ToolStripMenuItem menu, Func<LayerKeyParser, IEnumerable<int>> numbers, Func<int, bool> visible, Action<int, bool> setVisible, Action<int> setCount)
+    private void FillLayerMenu(ToolStripMenuItem menu, Func<LayerKeyParser, IEnumerable<int>> numbers, int limit, Func<int, bool> visible, Action<int, bool> setVisible, Action<int> setCount)
     {
-        List<int> found = host.Document.ak().SelectMany(l => numbers(LayerKeyParser.a(l.Name))).Where(n => n > 0).Distinct().OrderBy(n => n).ToList();
+        List<int> found = host.Document.ak().SelectMany(l => numbers(LayerKeyParser.a(l.Name))).Where(n => n > 0 && n < limit).Distinct().OrderBy(n => n).ToList();
         setCount(found.Count == 0 ? 0 : found.Max());
         menu.DropDownItems.Clear();
         foreach (int number in found)
@@ -276,7 +277,7 @@ internal partial class RibbonHostForm
         }
         try
         {
-            host.PageScene.WriteBack();
+            host.WriteBack();
             host.Document.Save(path);
             events.OnSaved();
             Text = "Sketch - " + Path.GetFileName(path);

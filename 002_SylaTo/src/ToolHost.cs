@@ -100,6 +100,16 @@ internal sealed class ToolHost
         View.Invalidate();
     }
 
+    /// <summary>
+    /// Puts what the canvas holds of the open page back into it before the sketch is written: its
+    /// CAD lines and its view.
+    /// </summary>
+    public void WriteBack()
+    {
+        PageScene.WriteBack();
+        View.StoreView();
+    }
+
     private void OnDocumentChanged(object sender, EventArgs e)
     {
         Rebuild();

@@ -3,7 +3,7 @@ using System.Configuration;
 namespace Nexus.Properties
 {
 	/// <summary>
-	/// The user's settings of the web portal; the defaults stand in the program's App.config.
+	/// The user's settings of the web portal, with their defaults in the attributes below.
 	/// </summary>
 	internal sealed class Settings : ApplicationSettingsBase
 	{
@@ -34,9 +34,10 @@ namespace Nexus.Properties
 		}
 
 		/// <summary>
-		/// The text library file; a relative path is taken from the program's folder.
+		/// The text library file; a relative path is taken from the program's folder. The
+		/// program's own setting, not the user's, so saving the user's settings leaves it alone.
 		/// </summary>
-		[UserScopedSetting]
+		[ApplicationScopedSetting]
 		[DefaultSettingValue("TextLibrary.txt")]
 		public string TextLibraryPath
 		{

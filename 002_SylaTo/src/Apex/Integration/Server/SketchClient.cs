@@ -74,7 +74,7 @@ namespace Apex.Integration.Server
 		/// </summary>
 		public string SaveAsBase64String()
 		{
-			form.Host.PageScene.WriteBack();
+			form.Host.WriteBack();
 			MemoryStream stream = new MemoryStream();
 			form.Host.Document.Write(stream);
 			return Convert.ToBase64String(stream.ToArray());
