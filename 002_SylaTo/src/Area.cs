@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using Apex.Integration.Client;
 
 /// <summary>
 /// An area of a page as the file stores it: the polyline entity that bounds it, its code and
-/// texts, its multiplier, the area it is subtracted from, its wall height and its tags.
+/// texts, its multiplier, the area it is subtracted from, its wall height, its tags and the shapes
+/// of its breakdown.
 /// </summary>
 [Serializable]
 public sealed class Area : IPageSerializable
@@ -12,6 +14,11 @@ public sealed class Area : IPageSerializable
     /// Files from this version on store the wall height.
     /// </summary>
     public const byte WallHeightVersion = 20;
+
+    /// <summary>
+    /// Files from this version on store the breakdown shapes.
+    /// </summary>
+    public const byte BreakdownVersion = 38;
 
     public int Id;
 
@@ -39,6 +46,8 @@ public sealed class Area : IPageSerializable
 
     public List<AreaTag> Tags = new List<AreaTag>();
 
+    public List<BreakdownShape> Breakdown = new List<BreakdownShape>();
+
     public Area()
     {
     }
@@ -62,6 +71,14 @@ public sealed class Area : IPageSerializable
         {
             WallHeight = reader.ReadDouble();
         }
+        if (version >= BreakdownVersion)
+        {
+            count = ItemList<Area>.ReadHeader(reader);
+            for (int index = 0; index < count; index++)
+            {
+                Breakdown.Add(new BreakdownShape(reader.ReadString(), reader.ReadDouble(), reader.ReadDouble(), reader.ReadDouble(), reader.ReadDouble()));
+            }
+        }
     }
 
     public void Write(BinaryDataWriter writer)
@@ -83,6 +100,18 @@ public sealed class Area : IPageSerializable
         if (writer.GetVersion() >= WallHeightVersion)
         {
             writer.Write(WallHeight);
+        }
+        if (writer.GetVersion() >= BreakdownVersion)
+        {
+            ItemList<Area>.WriteHeader(writer, Breakdown.Count);
+            foreach (BreakdownShape shape in Breakdown)
+            {
+                writer.Write(shape.Name);
+                writer.Write(shape.Area);
+                writer.Write(shape.Length);
+                writer.Write(shape.Height);
+                writer.Write(shape.CentralAngle);
+            }
         }
     }
 }

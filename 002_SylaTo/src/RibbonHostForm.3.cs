@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Apex.CAD.SceneGraph;
+using Apex.Integration.Server;
 using log4net;
 using Nexus.IntegrationWeb;
 using Nexus.Portal;
@@ -142,6 +143,14 @@ internal partial class RibbonHostForm
         get { return host; }
     }
 
+    /// <summary>
+    /// The sink told what happens to the open sketch.
+    /// </summary>
+    internal ISketchSink Events
+    {
+        get { return events; }
+    }
+
     private static ToolStripMenuItem DropDown(string text, params ToolStripItem[] items)
     {
         ToolStripMenuItem item = new ToolStripMenuItem(text);
@@ -277,16 +286,24 @@ internal partial class RibbonHostForm
         }
         try
         {
-            host.WriteBack();
-            host.Document.Save(path);
-            events.OnSaved();
-            Text = "Sketch - " + Path.GetFileName(path);
+            SaveTo(path);
         }
         catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is InvalidFormatException)
         {
             ddd.Error("Error saving " + path, e);
             MessageBox.Show(this, "The sketch could not be saved.\n\n" + e.Message, "Save", MessageBoxButtons.OK, MessageBoxIcon.Hand);
         }
+    }
+
+    /// <summary>
+    /// Writes the open sketch to the file; an error reaches the caller.
+    /// </summary>
+    internal void SaveTo(string path)
+    {
+        host.WriteBack();
+        host.Document.Save(path);
+        events.OnSaved();
+        Text = "Sketch - " + Path.GetFileName(path);
     }
 
     /// <summary>

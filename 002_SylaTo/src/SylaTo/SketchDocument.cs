@@ -9,7 +9,7 @@ namespace SylaTo
 	/// </summary>
 	public sealed class SketchDocument : CommandHost
 	{
-		public const byte CurrentVersion = 37;
+		public const byte CurrentVersion = 38;
 
 		public const string Creator = "SYLATO";
 

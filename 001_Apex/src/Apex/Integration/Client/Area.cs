@@ -31,9 +31,12 @@ namespace Apex.Integration.Client
     public double WallArea { get { return _proxy.WallArea; } }
     public double AverageWallHeight { get { return _proxy.AverageWallHeight; } }
 
+    /// <summary>
+    /// The area's tags; a change is written to the area in its sketch.
+    /// </summary>
     public ITagCollection Tags
     {
-      get { return new TagCollection( _proxy.Tags ); }
+      get { return new TagCollection( _proxy ); }
     }
 
     public void Delete()
@@ -43,7 +46,7 @@ namespace Apex.Integration.Client
 
     public IAreaBreakdown Breakdown()
     {
-      return new AreaBreakdown();
+      return new AreaBreakdown( _proxy.Breakdown );
     }
 
     public IArea SubtractedFrom
@@ -59,25 +62,49 @@ namespace Apex.Integration.Client
     [Serializable]
     sealed class AreaBreakdown : List<IBreakdownShape>, IAreaBreakdown
     {
+      public AreaBreakdown( IEnumerable<IBreakdownShape> shapes ) : base( shapes ) { }
     }
 
     [Serializable]
     sealed class TagCollection : List<ITag>, ITagCollection
     {
-      public TagCollection( IEnumerable<ITag> tags ) : base( tags ) { }
+      readonly AreaProxy _area;
+
+      public TagCollection( AreaProxy area ) : base( area.Tags )
+      {
+        _area = area;
+      }
+
+      void Write()
+      {
+        _area.Tags = this.Cast<TagProxy>().ToArray();
+      }
 
       public void Add( string name, string value )
       {
-        Remove( name );
-        Add( new TagProxy( name, value ) );
+        int index = IndexOf( name );
+        if ( index >= 0 )
+          this[ index ] = new TagProxy( name, value );
+        else
+          Add( new TagProxy( name, value ) );
+        Write();
       }
 
       public bool Remove( string name )
       {
         int index = IndexOf( name );
         if ( index >= 0 )
+        {
           RemoveAt( index );
+          Write();
+        }
         return index >= 0;
+      }
+
+      public new void Clear()
+      {
+        base.Clear();
+        Write();
       }
 
       public bool Contains( string name )

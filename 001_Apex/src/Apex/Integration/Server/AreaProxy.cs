@@ -1,39 +1,82 @@
 using System;
+using Apex.Integration.Client;
 
 namespace Apex.Integration.Server
 {
   /// <summary>
-  /// The server's copy of one area's figures, sent to clients by value.
+  /// One area of a sketch in the program: its figures as they were when it was handed out, and
+  /// the calls that read and act on the area in its sketch. A MarshalByRefObject, so remoting hands
+  /// clients a reference and those calls run in the program.
   /// </summary>
-  [Serializable]
-  public sealed class AreaProxy
+  public sealed class AreaProxy : MarshalByRefObject
   {
-    public string Code;
-    public string Name;
-    public string Description;
-    public int UniqueId;
-    public double Multiplier;
-    public int Sign;
-    public double NetArea;
-    public double BaseArea;
-    public double Perimeter;
-    public double WallArea;
-    public double AverageWallHeight;
-    public TagProxy[] Tags = new TagProxy[0];
-    public AreaProxy SubtractedFrom;
-    public AreaProxy[] SubtractedAreas = new AreaProxy[0];
+    public string Code { get; set; }
+    public string Name { get; set; }
+    public string Description { get; set; }
+    public int UniqueId { get; set; }
+    public double Multiplier { get; set; }
+    public int Sign { get; set; }
+    public double NetArea { get; set; }
+    public double BaseArea { get; set; }
+    public double Perimeter { get; set; }
+    public double WallArea { get; set; }
+    public double AverageWallHeight { get; set; }
+    public BreakdownShape[] Breakdown { get; set; } = new BreakdownShape[0];
 
     /// <summary>
-    /// Removes the area from its sketch; a copy sent away from the server has none.
+    /// Removes the area from its sketch.
     /// </summary>
-    [NonSerialized]
     internal Action Deleter;
+
+    /// <summary>
+    /// Reads and replaces the tags of the area in its sketch.
+    /// </summary>
+    internal Func<TagProxy[]> TagReader;
+
+    internal Action<TagProxy[]> TagWriter;
+
+    internal Func<AreaProxy> FindSubtractedFrom;
+
+    internal Func<AreaProxy[]> FindSubtractedAreas;
+
+    /// <summary>
+    /// The tags of the area in its sketch; setting them replaces them there.
+    /// </summary>
+    public TagProxy[] Tags
+    {
+      get { return TagReader == null ? new TagProxy[0] : TagReader(); }
+      set { Connected( TagWriter )( value ); }
+    }
+
+    /// <summary>
+    /// The area this one is subtracted from, as the page holds it now; null for none.
+    /// </summary>
+    public AreaProxy SubtractedFrom
+    {
+      get { return FindSubtractedFrom == null ? null : FindSubtractedFrom(); }
+    }
+
+    /// <summary>
+    /// The areas subtracted from this one, as the page holds them now.
+    /// </summary>
+    public AreaProxy[] SubtractedAreas
+    {
+      get { return FindSubtractedAreas == null ? new AreaProxy[0] : FindSubtractedAreas(); }
+    }
 
     public void Delete()
     {
-      if ( Deleter == null )
-        throw new NotSupportedException( "This copy of the area is not connected to its sketch." );
-      Deleter();
+      Connected( Deleter )();
+    }
+
+    /// <summary>
+    /// An action on the area in its sketch; a text symbol, which stands for an area, has none.
+    /// </summary>
+    static T Connected<T>( T action ) where T : class
+    {
+      if ( action == null )
+        throw new NotSupportedException( "This area is a text symbol, not an area of the sketch." );
+      return action;
     }
   }
 }

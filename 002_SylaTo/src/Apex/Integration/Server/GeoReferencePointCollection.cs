@@ -1,24 +1,32 @@
 using Apex.Integration.Client;
+using SylaTo;
 
 namespace Apex.Integration.Server
 {
 	/// <summary>
-	/// The reference points of a page's georeference, changed in place.
+	/// The reference points of a page's georeference, changed in place; the sketch's units give
+	/// their location in inches.
 	/// </summary>
 	sealed class GeoReferencePointCollection : IGeoReferencePointCollection
 	{
+		/// <summary>
+		/// A reference point, located in inches.
+		/// </summary>
 		private sealed class Point : IGeoReferencePoint
 		{
 			private readonly GeoReferencePoint point;
 
-			public Point(GeoReferencePoint point)
+			private readonly double unitsPerInch;
+
+			public Point(GeoReferencePoint point, double unitsPerInch)
 			{
 				this.point = point;
+				this.unitsPerInch = unitsPerInch;
 			}
 
-			public double SketchX { get { return point.SketchX; } }
+			public double SketchX { get { return point.SketchX / unitsPerInch; } }
 
-			public double SketchY { get { return point.SketchY; } }
+			public double SketchY { get { return point.SketchY / unitsPerInch; } }
 
 			public string GeoCoordinates
 			{
@@ -29,14 +37,17 @@ namespace Apex.Integration.Server
 
 		private readonly Georeference georeference;
 
-		public GeoReferencePointCollection(Georeference georeference)
+		private readonly SketchUnit units;
+
+		public GeoReferencePointCollection(Georeference georeference, SketchUnit units)
 		{
 			this.georeference = georeference;
+			this.units = units;
 		}
 
 		public IGeoReferencePoint this[int index]
 		{
-			get { return new Point(georeference.Points[index]); }
+			get { return new Point(georeference.Points[index], SketchLength.PerInch(units)); }
 		}
 
 		public int Count

@@ -8,8 +8,8 @@ namespace Apex.Integration.Server
 {
 	/// <summary>
 	/// Draws a page of a sketch as an image of its print area, at 150 dots per inch unless the
-	/// options say Dpi75, Dpi300 or Dpi600, on white unless they say Transparent, and in grey
-	/// unless they say Color.
+	/// options say Dpi75, Dpi300 or Dpi600, on white unless they say Transparent, in grey unless
+	/// they say Color, and with a draft watermark when they say Draft.
 	/// </summary>
 	static class PageImage
 	{
@@ -31,6 +31,18 @@ namespace Apex.Integration.Server
 			using (Graphics graphics = Graphics.FromImage(bitmap))
 			{
 				view.Render(scene.Root, words.Contains("TRANSPARENT") ? Color.Transparent : Color.White, graphics);
+				if (words.Contains("DRAFT"))
+				{
+					// The word across the middle of the page, along its diagonal, in light grey.
+					graphics.TranslateTransform(bitmap.Width / 2f, bitmap.Height / 2f);
+					graphics.RotateTransform((float)(-Math.Atan2(bitmap.Height, bitmap.Width) * 180d / Math.PI));
+					using (Font font = new Font("Arial", bitmap.Width / 5f, FontStyle.Bold, GraphicsUnit.Pixel))
+					using (Brush brush = new SolidBrush(Color.FromArgb(96, Color.Gray)))
+					using (StringFormat format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
+					{
+						graphics.DrawString("DRAFT", font, brush, 0f, 0f, format);
+					}
+				}
 			}
 			if (words.Contains("COLOR"))
 			{

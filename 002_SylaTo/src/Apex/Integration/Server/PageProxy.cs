@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Linq;
@@ -17,32 +18,58 @@ namespace Apex.Integration.Server
 
 		private readonly SketchPage page;
 
-		public PageProxy(SketchDocument document, SketchPage page)
+		private readonly ISketchSink sink;
+
+		/// <summary>
+		/// A page of the sketch; the sink, if any, is told of the areas deleted.
+		/// </summary>
+		public PageProxy(SketchDocument document, SketchPage page, ISketchSink sink)
 		{
 			this.document = document;
 			this.page = page;
+			this.sink = sink;
 		}
 
 		/// <summary>
-		/// The area's figures; deleting it removes it from the page as one undoable edit.
+		/// The area's figures. Deleting it removes it from the page and setting its tags replaces
+		/// them, each as one undoable edit; its tags and relations are read from the page when
+		/// asked for.
 		/// </summary>
-		private AreaProxy ToProxy(SketchArea area, bool withRelations = true)
+		private AreaProxy ToProxy(SketchArea area)
 		{
 			Area record = area.ToArea();
 			return new AreaProxy
 			{
-				Deleter = () => document.a(new ValueCommand<bool>(true, remove =>
+				Deleter = () =>
 				{
-					if (remove)
+					// An area that is no longer on its page was deleted already: nothing is recorded.
+					if (!page.Source.Areas.Contains(record))
 					{
-						page.Source.Areas.Remove(record);
+						return;
 					}
-					else
+					document.a(new ValueCommand<bool>(true, remove =>
 					{
-						page.Source.Areas.Insert(area.GetIndex(), record);
-					}
-					return !remove;
+						if (remove)
+						{
+							page.Source.Areas.Remove(record);
+						}
+						else
+						{
+							page.Source.Areas.Insert(area.GetIndex(), record);
+						}
+						return !remove;
+					}));
+					sink?.OnAreaRemoved(new SketchItemEventArgs(document.GetPages().IndexOf(page), area.GetIndex()));
+				},
+				TagReader = () => record.Tags.Select(t => new TagProxy(t.Name, t.Value)).ToArray(),
+				TagWriter = tags => document.a(new ValueCommand<List<AreaTag>>(tags.Select(t => new AreaTag(t.Name, t.Value)).ToList(), value =>
+				{
+					List<AreaTag> replaced = record.Tags;
+					record.Tags = value;
+					return replaced;
 				})),
+				FindSubtractedFrom = () => area.SubtractedFrom == null ? null : ToProxy(area.SubtractedFrom),
+				FindSubtractedAreas = () => area.SubtractedAreas.Select(ToProxy).ToArray(),
 				Code = area.Code,
 				Name = area.Name,
 				Description = area.Description,
@@ -54,9 +81,7 @@ namespace Apex.Integration.Server
 				Perimeter = area.Perimeter,
 				WallArea = area.WallArea,
 				AverageWallHeight = area.AverageWallHeight,
-				Tags = area.GetTags().Select(t => new TagProxy(t.Name, t.Value)).ToArray(),
-				SubtractedFrom = withRelations && area.SubtractedFrom != null ? ToProxy(area.SubtractedFrom, false) : null,
-				SubtractedAreas = withRelations ? area.SubtractedAreas.Select(a => ToProxy(a, false)).ToArray() : new AreaProxy[0]
+				Breakdown = record.Breakdown.ToArray()
 			};
 		}
 
@@ -72,18 +97,24 @@ namespace Apex.Integration.Server
 
 		public IGeoReferencePointCollection GeoReferencePoints
 		{
-			get { return new GeoReferencePointCollection(page.GetGeoreference(true)); }
+			get { return new GeoReferencePointCollection(page.GetGeoreference(true), document.GetUnits()); }
 		}
 
 		/// <summary>
-		/// The areas whose boundary has length; the filter can leave out the areas subtracted from
-		/// another.
+		/// The areas whose boundary has length, then the labels whose whole text is wrapped in
+		/// asterisks, as areas coded with the text between them that have no figures; the filter
+		/// can leave out the areas subtracted from another.
 		/// </summary>
 		public IAreaCollection GetDefinedAreas(DefinedAreaFilter filter = DefinedAreaFilter.None)
 		{
-			return new AreaCollection(page.Areas
-				.Where(a => a.Perimeter > 0 && (filter != DefinedAreaFilter.ExcludeAutoSubtractedAreas || a.SubtractedFrom == null))
-				.Select(a => ToProxy(a)).ToArray());
+			int count = page.Source.Areas.Count;
+			IEnumerable<AreaProxy> symbols = page.Source.Text
+				.Select((label, index) => new { Text = label.Text ?? "", Id = count + index + 1 })
+				.Where(label => label.Text.Length > 2 && label.Text[0] == '*' && label.Text[label.Text.Length - 1] == '*')
+				.Select(label => new AreaProxy { Code = label.Text.Substring(1, label.Text.Length - 2), UniqueId = label.Id });
+			return new AreaCollection(page.Areas.Where(a => a.Perimeter > 0).Select(ToProxy).Concat(symbols)
+				.Where(a => filter != DefinedAreaFilter.ExcludeAutoSubtractedAreas || a.SubtractedFrom == null)
+				.ToArray());
 		}
 
 		public Image ToImage()

@@ -8,17 +8,16 @@ using SylaTo;
 namespace Apex.Integration.Server
 {
 	/// <summary>
-	/// Drives the sketch program for an integrator's program: it opens the main window on the
-	/// calling thread, whose messages the caller pumps, and answers for its sketches.
+	/// Drives the sketch program for an integrator's program: it answers for the sketch in the
+	/// program's main window and for sketches read apart from it.
 	/// </summary>
 	public sealed class SketchClient : ISketchClient
 	{
 		private readonly RibbonHostForm form;
 
-		public SketchClient()
+		internal SketchClient(RibbonHostForm form)
 		{
-			form = new RibbonHostForm();
-			form.Show();
+			this.form = form;
 		}
 
 		public ISketch Sketch
@@ -82,7 +81,8 @@ namespace Apex.Integration.Server
 
 		/// <summary>
 		/// Writes each page of the sketch in the window as a PNG file, page1.png, page2.png, ...,
-		/// into the folder; the options Transparent, Color and Dpi75 to Dpi600 apply.
+		/// into the folder; the options Draft, Transparent, Color and Dpi75 to Dpi600 apply, and
+		/// Quiet and PDFA, which no PNG image has a use for, are taken and left alone.
 		/// </summary>
 		public void ExportPageImages(string path, string options = "")
 		{
@@ -104,9 +104,12 @@ namespace Apex.Integration.Server
 			get { return !form.IsDisposed; }
 		}
 
+		/// <summary>
+		/// The folder of the program, wherever the integrator runs from.
+		/// </summary>
 		public string AppPath
 		{
-			get { return Path.GetDirectoryName(Application.ExecutablePath); }
+			get { return Path.GetDirectoryName(typeof(SketchClient).Assembly.Location); }
 		}
 
 		/// <summary>

@@ -32,7 +32,7 @@ namespace Apex.Integration.Server
 
 		public IPage this[int index]
 		{
-			get { return new PageProxy(document, document.GetPages().GetAt(index)); }
+			get { return new PageProxy(document, document.GetPages().GetAt(index), InWindow ? form.Events : null); }
 		}
 
 		public int Count
@@ -53,6 +53,7 @@ namespace Apex.Integration.Server
 				if (InWindow)
 				{
 					form.Host.ShowPage(value);
+					form.Events.OnViewPageChanged(new SketchItemEventArgs(value));
 				}
 			}
 		}
@@ -91,7 +92,7 @@ namespace Apex.Integration.Server
 		{
 			if (InWindow)
 			{
-				form.SaveDocument(path);
+				form.SaveTo(path);
 			}
 			else
 			{
