@@ -1,6 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using Apex.Integration;
 using Apex.Integration.Client;
 using Apex.Integration.Server;
 using Nexus.IntegrationWeb;
@@ -9,6 +11,31 @@ using Xunit;
 
 public class SketchClientTests
 {
+    /// <summary>
+    /// Starts the program that the build put beside the library, on a free port.
+    /// </summary>
+    private sealed class Bootstrap : IBootstrapProvider
+    {
+        public static readonly string Folder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../002_SylaTo/bin/Debug/net48"));
+
+        public Configuration Configuration { get; } = new Configuration { Port = PortalTests.FreePort() };
+
+        public ProcessStartInfo ProcessInfo { get; } = new ProcessStartInfo("mono", "\"" + Path.Combine(Folder, "SylaTo.exe") + "\"");
+    }
+
+    private sealed class Sink : MarshalByRefObject, ISketchClientSink
+    {
+        public bool Allow;
+
+        public bool Closed;
+
+        public bool OnApplicationClosing() { return Allow; }
+
+        public void OnApplicationClosed() { Closed = true; }
+
+        public void Clear() { }
+    }
+
     private static SketchClient Client(out RibbonHostForm form)
     {
         form = new RibbonHostForm();
@@ -29,10 +56,9 @@ public class SketchClientTests
         document.ak().Add(new LayerProperties("S1 Walls", false));
         document.GetPages().GetAt(1).Source.Georef.Points.Add(new GeoReferencePoint { SketchX = 10, SketchY = 2.5 });
         document.Save(path);
-        RibbonHostForm form;
-        ISketchClient client = Client(out form);
+        ISketchClient client = SketchApplication.Start(new Bootstrap());
         Assert.Equal(1, client.Sketch.Count);
-        Assert.Equal(Path.GetDirectoryName(typeof(RibbonHostForm).Assembly.Location), client.AppPath);
+        Assert.Equal(Bootstrap.Folder, client.AppPath);
 
         ISketch sketch = client.OpenToPage(path, 1);
         Assert.Equal(1, sketch.PageIndex);
@@ -59,7 +85,22 @@ public class SketchClientTests
         Assert.Equal("A. Borrower", reopened.Subject.Borrower);
         Assert.Equal(new[] { "Lot : 12" }, reopened.Subject.Tags.Cast<ITag>().Select(t => t.ToString()));
         client.Exit();
+        Assert.False(client.IsAppRunning);
         Assert.Null(client.Sketch);
+    }
+
+    [Fact]
+    public void AClosingThatTheSinkRefusesKeepsTheWindow()
+    {
+        Sink sink = new Sink();
+        ISketchClient client = SketchApplication.Start(new Bootstrap(), sink);
+        client.Exit();
+        Assert.True(client.IsAppRunning);
+        Assert.Equal(1, client.Sketch.Count);
+        sink.Allow = true;
+        client.Exit();
+        Assert.False(client.IsAppRunning);
+        Assert.True(sink.Closed);
     }
 
     [Fact]

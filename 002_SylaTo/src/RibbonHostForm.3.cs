@@ -209,6 +209,17 @@ internal partial class RibbonHostForm
         }
     }
 
+    /// <summary>
+    /// Serves the integration API to an integrator's program on the loopback port that the
+    /// configuration names; before the window closes, the integrator's sink is asked.
+    /// </summary>
+    internal SketchServer Publish(Apex.Integration.Configuration configuration)
+    {
+        SketchServer server = SketchServer.Publish(configuration, new SketchClient(this), this);
+        FormClosing += (s, e) => e.Cancel = !server.OnClosing();
+        return server;
+    }
+
     internal void ShowDocument(SketchDocument document)
     {
         SetAlignment(false);

@@ -1,3 +1,4 @@
+using System;
 using Apex.Integration.Client;
 using SylaTo;
 
@@ -7,12 +8,12 @@ namespace Apex.Integration.Server
 	/// The reference points of a page's georeference, changed in place; the sketch's units give
 	/// their location in inches.
 	/// </summary>
-	sealed class GeoReferencePointCollection : IGeoReferencePointCollection
+	sealed class GeoReferencePointCollection : MarshalByRefObject, IGeoReferencePointCollection
 	{
 		/// <summary>
 		/// A reference point, located in inches.
 		/// </summary>
-		private sealed class Point : IGeoReferencePoint
+		private sealed class Point : MarshalByRefObject, IGeoReferencePoint
 		{
 			private readonly GeoReferencePoint point;
 

@@ -12,7 +12,7 @@ namespace Apex.Integration.Server
 	/// A page of a sketch for an integrator: its areas as proxies, its reference points and its
 	/// image.
 	/// </summary>
-	sealed class PageProxy : IPage
+	sealed class PageProxy : MarshalByRefObject, IPage
 	{
 		private readonly SketchDocument document;
 

@@ -11,7 +11,7 @@ namespace Apex.Integration.Server
 	/// Drives the sketch program for an integrator's program: it answers for the sketch in the
 	/// program's main window and for sketches read apart from it.
 	/// </summary>
-	public sealed class SketchClient : ISketchClient
+	public sealed class SketchClient : MarshalByRefObject, ISketchClient
 	{
 		private readonly RibbonHostForm form;
 
@@ -25,10 +25,12 @@ namespace Apex.Integration.Server
 			get { return IsAppRunning ? new SketchProxy(form.Host.Document, form) : null; }
 		}
 
+		/// <summary>
+		/// Closes the window, which ends the program when the integrator's sink lets it close.
+		/// </summary>
 		public void Exit()
 		{
 			form.Close();
-			form.Dispose();
 		}
 
 		public ISketch New()

@@ -11,7 +11,7 @@ namespace Apex.Integration.Server
 	/// A sketch for an integrator: the one in the window, or one read from a file and kept apart
 	/// from it.
 	/// </summary>
-	sealed class SketchProxy : ISketch
+	sealed class SketchProxy : MarshalByRefObject, ISketch
 	{
 		private readonly SketchDocument document;
 

@@ -11,11 +11,11 @@ namespace Apex.Integration.Server
 	/// The subject details of a sketch, kept in its name and value pairs: the named properties
 	/// under their own names, and every other pair as a tag.
 	/// </summary>
-	sealed class SubjectProxy : ISubject
+	sealed class SubjectProxy : MarshalByRefObject, ISubject
 	{
 		private static readonly string[] Properties = { "Appraiser", "AppraiserAddress", "Borrower", "CaseNumber", "City", "County", "FileNumber", "LenderClient", "LenderClientAddress", "PropertyAddress", "State", "ZipCode" };
 
-		private sealed class SubjectTags : ITagCollection
+		private sealed class SubjectTags : MarshalByRefObject, ITagCollection
 		{
 			private readonly List<string[]> details;
 
@@ -92,9 +92,12 @@ namespace Apex.Integration.Server
 				Tags.Select(d => (ITag)new TagProxy(d[0], d[1])).ToArray().CopyTo(array, index);
 			}
 
+			/// <summary>
+			/// Runs over a list of the tags, which remoting sends to a client by value.
+			/// </summary>
 			public IEnumerator GetEnumerator()
 			{
-				return Tags.Select(d => new TagProxy(d[0], d[1])).GetEnumerator();
+				return Tags.Select(d => new TagProxy(d[0], d[1])).ToList().GetEnumerator();
 			}
 		}
 
