@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.IO;
+using System.Net.Sockets;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
@@ -65,16 +66,33 @@ namespace Apex.Integration.Server
     }
 
     /// <summary>
-    /// Asks the client's sink whether the window may close; without a sink it may.
+    /// Asks the client's sink whether the window may close; without a sink, or when the client
+    /// has gone, it may.
     /// </summary>
     public bool OnClosing()
     {
-      return _sink == null || _sink.OnApplicationClosing();
+      return Tell( () => _sink.OnApplicationClosing() );
     }
 
     public void OnClosed()
     {
-      _sink?.OnApplicationClosed();
+      Tell( () =>
+      {
+        _sink.OnApplicationClosed();
+        return true;
+      } );
+    }
+
+    bool Tell( Func<bool> call )
+    {
+      try
+      {
+        return _sink == null || call();
+      }
+      catch ( Exception e ) when ( e is RemotingException || e is SocketException )
+      {
+        return true;
+      }
     }
 
     public override object InitializeLifetimeService()
