@@ -84,6 +84,13 @@ public class SketchClientTests
         Assert.True(reopened.GetLayers()[1].Hidden);
         Assert.Equal("A. Borrower", reopened.Subject.Borrower);
         Assert.Equal(new[] { "Lot : 12" }, reopened.Subject.Tags.Cast<ITag>().Select(t => t.ToString()));
+
+        File.WriteAllText(path, "hello world");
+        InvalidFormatException bad = Assert.Throws<InvalidFormatException>(() => client.Open(path));
+        Assert.Equal("The file does not start with a sketch file header.", bad.Message);
+        Assert.Same(typeof(ISketchClient).Assembly, bad.GetType().Assembly);
+        Assert.Equal(bad.Message, Assert.Throws<InvalidFormatException>(() => client.OpenFromBase64String("aGVsbG8gd29ybGQ=")).Message);
+        Assert.Equal(1, client.Sketch.Count);
         client.Exit();
         Assert.False(client.IsAppRunning);
         Assert.Null(client.Sketch);

@@ -20,7 +20,7 @@ namespace Apex.Integration
     /// configuration on its command line, and waits until it answers. The sink, if any, is told
     /// of the program's closing, and its answer decides whether the program closes.
     /// </summary>
-    /// <exception cref="TimeoutException">The program ended, or did not answer in time.</exception>
+    /// <exception cref="TimeoutException">The program ended, or did not answer in time; then it is ended.</exception>
     public static ISketchClient Start( IBootstrapProvider provider, ISketchClientSink sink = null )
     {
       Configuration configuration = provider.Configuration;
@@ -40,7 +40,14 @@ namespace Apex.Integration
         catch ( Exception e ) when ( e is RemotingException || e is SocketException )
         {
           if ( process.HasExited || waited.Elapsed > configuration.StartTimeout )
+          {
+            if ( !process.HasExited )
+            {
+              process.Kill();
+              process.WaitForExit();
+            }
             throw new TimeoutException( "The sketch application did not answer on port " + configuration.Port + ".", e );
+          }
           Thread.Sleep( 100 );
         }
       }

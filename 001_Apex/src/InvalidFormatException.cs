@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 /// <summary>
 /// A file or document that does not follow its format.
@@ -13,6 +14,11 @@ public class InvalidFormatException : Exception
 
     public InvalidFormatException(string message, Exception inner)
         : base(message, inner)
+    {
+    }
+
+    protected InvalidFormatException(SerializationInfo info, StreamingContext context)
+        : base(info, context)
     {
     }
 }
