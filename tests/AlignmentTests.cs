@@ -133,6 +133,8 @@ public class AlignmentTests
         Assert.Equal(1, s.Overlay.FindPointAt(new Point2D(0, 0), tolerance).X);
         Assert.Equal(3, s.Overlay.FindPointAt(new Point2D(2.5, 0), tolerance).X);
         Assert.Null(s.Overlay.FindPointAt(new Point2D(10, 10), tolerance));
+        s.Overlay.AddPoint(new Vertex2D(10, 11), 0);
+        Assert.Equal(11, s.Overlay.FindPointAt(new Point2D(10, 10), tolerance).Y);
         s.Form.Dispose();
     }
 }

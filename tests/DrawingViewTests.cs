@@ -50,6 +50,27 @@ public class DrawingViewTests
     }
 
     [Fact]
+    public void LaterCommandsWinAndDeviceWidthsHoldInsideBlocks()
+    {
+        EntityContext scene = new EntityContext("scene");
+        scene.Modifiers.Add(new ColorCommand(Color.Red), new ColorCommand(Color.Blue), new LineWidthCommand(6, Space.Device));
+        scene.Entities.Add(new Polyline2(new[] { new Point2D(20, 70), new Point2D(80, 70) }, false));
+        BlockReference block = new BlockReference("block", new Vertex2D(100, 0), new CoordinateTransform(2, 2), Apex.CAD.Angle.Zero);
+        block.Modifiers.Add(new LineWidthCommand(6, Space.Device));
+        block.Entities.Add(new Polyline2(new[] { new Point2D(0, 15), new Point2D(40, 15) }, false));
+        scene.AddChild(block);
+        using (Bitmap bitmap = new Bitmap(200, 100))
+        using (Graphics graphics = Graphics.FromImage(bitmap))
+        {
+            View().Render(scene, Color.White, graphics);
+            int outer = Enumerable.Range(0, 100).Count(y => bitmap.GetPixel(50, y).B > 200 && bitmap.GetPixel(50, y).R < 100);
+            int inBlock = Enumerable.Range(0, 100).Count(y => bitmap.GetPixel(150, y).B > 200 && bitmap.GetPixel(150, y).R < 100);
+            Assert.InRange(outer, 5, 7);
+            Assert.Equal(outer, inBlock);
+        }
+    }
+
+    [Fact]
     public void SavedViewOpensAgain()
     {
         string path = System.IO.Path.GetTempFileName();

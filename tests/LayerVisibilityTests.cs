@@ -46,6 +46,12 @@ public class LayerVisibilityTests
         Assert.Equal(new[] { "S1 F2 Doors", "S2 F1 F2 Stairs" }, Hidden(document));
         Assert.Throws<ArgumentOutOfRangeException>(() => layers.SetSectionVisible(3, false));
         Assert.Throws<ArgumentOutOfRangeException>(() => layers.SetFloorVisible(0, false));
+        LayerVisibility sparse = new LayerVisibility(document) { SectionCount = 3, FloorCount = 3 };
+        sparse.SetSectionVisible(3, false);
+        sparse.SetFloorVisible(3, false);
+        document.Undo();
+        Assert.True(sparse.FloorVisibility()[3]);
+        Assert.False(sparse.SectionVisibility()[3]);
 
         document.ak().Add(new LayerProperties("S25 F100 Annex", false));
         using (RibbonHostForm form = new RibbonHostForm())

@@ -288,14 +288,15 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
   }
 
   /// <summary>
-  /// Assumes each child of the dots context holds a VertexGroup as its first entity. A child built
-  /// from a single vertex in AddPoint would fail this cast.
+  /// Each child of the dots context holds as its first entity a VertexGroup (AddGroup) or a single
+  /// vertex (AddPoint).
   /// </summary>
   private IEnumerable<Vertex2D> EnumeratePoints()
   {
     foreach (EntityContext context in this.GetChild(0))
     {
-      foreach (Vertex2D point in (VertexGroup) context.Entities.GetAt(0))
+      GraphicItem entity = context.Entities.GetAt(0);
+      foreach (Vertex2D point in entity as VertexGroup ?? (IEnumerable<Vertex2D>) new Vertex2D[] { (Vertex2D) entity })
         yield return point;
     }
   }

@@ -1089,12 +1089,15 @@ public sealed class DrawingView
 
     /// <summary>
     /// The display transform changes whenever the target's transform stack changes. The cached
-    /// inverse at [0,1] is dropped so it is rebuilt from the new value.
+    /// inverse at [0,1] and the Local/Device compositions at [0,3] and [3,0] are dropped so they
+    /// are rebuilt from the new value.
     /// </summary>
     private void RefreshDisplayTransform()
     {
         transforms[1, 0] = target.GetDisplayTransform();
         this.transforms[0, 1] = null;
+        transforms[0, 3] = null;
+        transforms[3, 0] = null;
     }
 
     public class SceneRenderer : SceneVisitor
@@ -1179,10 +1182,10 @@ public sealed class DrawingView
         public void VisitCommands(SceneList commands)
         {
             int count = commands.Count;
-            // Short command lists are visited from last to first, longer ones from first to last.
+            // Commands are visited from first to last, so a later command overrides an earlier one.
             if (count <= 4)
             {
-                for (int index = count - 1; index >= 0; index--)
+                for (int index = 0; index < count; index++)
                 {
                     commands.GetItem(index).Accept(this);
                 }
@@ -1350,7 +1353,7 @@ public sealed class DrawingView
                 float pixelsPerUnit = deviceSize.Width / 96f;
                 width = Math.Round(width * pixelsPerUnit);
             }
-            CoordinateTransform localSize = this.view.Transform(Space.Local, command.GetSpace(), new CoordinateTransform(0d, width));
+            CoordinateTransform localSize = this.view.Transform(Space.Local, command.GetSpace(), new CoordinateTransform(width, width));
             double localWidth = localSize.GetMinimumComponent();
             this.target.SetLineWidth(localWidth);
         }

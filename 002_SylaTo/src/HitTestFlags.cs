@@ -3,7 +3,7 @@ using System;
 [Flags]
 internal enum HitTestFlags
 {
-	None = 0x1,
+	None = 0x0,
 	/// <summary>
 	/// Border is 0x6, which spans two bits, so HasFlag(Border) needs both 0x2 and 0x4 to be set.
 	/// </summary>

@@ -98,8 +98,10 @@ public class LayerVisibility
 				sectionVisible[section] = value;
 				return !value;
 			}));
-			// Throws KeyNotFoundException if no layer name parsed to this section.
-			document.ak().b(from s in layersBySection[section]
+			// A section that no layer name parsed to changes no layers.
+			NameList<string> names;
+			layersBySection.TryGetValue(section, out names);
+			document.ak().b(from s in names ?? Enumerable.Empty<string>()
 				select new LayerProperties(s, hidden));
 			document.EndEdit();
 		}
@@ -120,7 +122,9 @@ public class LayerVisibility
 				floorVisible[floor] = value;
 				return !value;
 			}));
-			document.ak().b(from s in layersByFloor[floor]
+			NameList<string> names;
+			layersByFloor.TryGetValue(floor, out names);
+			document.ak().b(from s in names ?? Enumerable.Empty<string>()
 				select new LayerProperties(s, hidden));
 			document.EndEdit();
 		}

@@ -20,8 +20,8 @@ public enum ViewChangeFlags
 	/// IncludeAll is its own bit, 0x200, and not the union of the other flags.
 	/// </summary>
 	IncludeAll = 0x200,
-	TextAndLines = 0x6,
-	ImagesAndDimensions = 0x18,
+	TextAndLines = 0x3,
+	ImagesAndDimensions = 0xC,
 	/// <summary>
 	/// The names the view reports its changes under, on the same bits.
 	/// </summary>
