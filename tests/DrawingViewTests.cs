@@ -63,8 +63,9 @@ public class DrawingViewTests
         using (Graphics graphics = Graphics.FromImage(bitmap))
         {
             View().Render(scene, Color.White, graphics);
-            int outer = Enumerable.Range(0, 100).Count(y => bitmap.GetPixel(50, y).B > 200 && bitmap.GetPixel(50, y).R < 100);
-            int inBlock = Enumerable.Range(0, 100).Count(y => bitmap.GetPixel(150, y).B > 200 && bitmap.GetPixel(150, y).R < 100);
+            System.Func<int, int> blueRows = x => Enumerable.Range(0, 100).Select(y => bitmap.GetPixel(x, y)).Count(c => c.B > 200 && c.R < 100);
+            int outer = blueRows(50);
+            int inBlock = blueRows(150);
             Assert.InRange(outer, 5, 7);
             Assert.Equal(outer, inBlock);
         }

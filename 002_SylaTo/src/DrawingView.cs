@@ -1183,14 +1183,6 @@ public sealed class DrawingView
         {
             int count = commands.Count;
             // Commands are visited from first to last, so a later command overrides an earlier one.
-            if (count <= 4)
-            {
-                for (int index = 0; index < count; index++)
-                {
-                    commands.GetItem(index).Accept(this);
-                }
-                return;
-            }
             for (int index = 0; index < count; index++)
             {
                 commands.GetItem(index).Accept(this);
