@@ -7,8 +7,6 @@ using System.Xml.Serialization;
 
 namespace Apex.Integration.Client
 {
-  using IIntegratorCollection = ICollection;
-
   /// <summary>
   /// Represents an area defined by a <see cref="Apex.Integration.Client.ISketch">sketch</see>.
   /// </summary>
@@ -93,7 +91,7 @@ namespace Apex.Integration.Client
   /// <summary>
   /// Represents a collection of <see cref="Apex.Integration.Client.IBreakdownShape">breakdown shape</see> objects.
   /// </summary>
-  public interface IAreaBreakdown : IIntegratorCollection
+  public interface IAreaBreakdown : ICollection
   {
     /// <summary>
     /// Gets the breakdown shape at the specified index.
@@ -106,7 +104,7 @@ namespace Apex.Integration.Client
   /// <summary>
   /// Represents a collection of <see cref="Apex.Integration.Client.IArea">Area</see> objects.
   /// </summary>
-  public interface IAreaCollection : IIntegratorCollection
+  public interface IAreaCollection : ICollection
   {
     /// <summary>
     /// Gets an <see cref="Apex.Integration.Client.IArea">area</see> at the specified index.
@@ -388,7 +386,7 @@ namespace Apex.Integration.Client
   /// <summary>
   /// Represents a collection of <see cref="Apex.Integration.Client.ISketchLayer"/> objects.
   /// </summary>
-  public interface ISketchLayerCollection : IIntegratorCollection
+  public interface ISketchLayerCollection : ICollection
   {
     /// <summary>
     /// Gets a <see cref="Apex.Integration.Client.ISketchLayer"/> at the specified index.
@@ -562,7 +560,7 @@ namespace Apex.Integration.Client
   ///  }
   /// </code>
   /// </example>
-  public interface ITagCollection : IIntegratorCollection
+  public interface ITagCollection : ICollection
   {
     /// <summary>
     /// Gets an item or a value of the specified item with the given name at the given index.
