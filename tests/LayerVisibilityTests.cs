@@ -9,15 +9,15 @@ public class LayerVisibilityTests
     private static SketchDocument Document()
     {
         SketchDocument document = SketchDocument.New();
-        document.ak().Add(new LayerProperties("S1 F1 Walls", false));
-        document.ak().Add(new LayerProperties("S1 F2 Doors", false));
-        document.ak().Add(new LayerProperties("S2 F1 F2 Stairs", false));
+        document.Layers().Add(new LayerProperties("S1 F1 Walls", false));
+        document.Layers().Add(new LayerProperties("S1 F2 Doors", false));
+        document.Layers().Add(new LayerProperties("S2 F1 F2 Stairs", false));
         return document;
     }
 
     private static string[] Hidden(SketchDocument document)
     {
-        return document.ak().Where(l => l.Hidden).Select(l => l.Name).ToArray();
+        return document.Layers().Where(l => l.Hidden).Select(l => l.Name).ToArray();
     }
 
     [Fact]
@@ -53,7 +53,7 @@ public class LayerVisibilityTests
         Assert.True(sparse.FloorVisibility()[3]);
         Assert.False(sparse.SectionVisibility()[3]);
 
-        document.ak().Add(new LayerProperties("S25 F100 Annex", false));
+        document.Layers().Add(new LayerProperties("S25 F100 Annex", false));
         using (RibbonHostForm form = new RibbonHostForm())
         {
             form.ShowDocument(document);

@@ -22,7 +22,7 @@ public class PortalTests
 
     private static PortalClient ClientOf(RibbonHostForm form)
     {
-        return (PortalClient)typeof(RibbonHostForm).GetMethod("bt", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+        return (PortalClient)typeof(RibbonHostForm).GetMethod("CreatePortalClient", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
     }
 
     [Fact]
@@ -40,12 +40,12 @@ public class PortalTests
             PortalClient client = ClientOf(form);
             using (new Portal.PortalServer(port, folder))
             {
-                client.t().Wait();
+                client.UploadTextLibrary().Wait();
                 Assert.Equal("Kitchen\nLiving room", File.ReadAllText(Path.Combine(folder, Portal.PortalServer.TextLibraryFile)));
                 AggregateException refused = Assert.Throws<AggregateException>(() => client.Send(PortalMessage.LogOut()).Wait());
                 Assert.Contains("cannot do 'log-out'", refused.InnerException.Message);
             }
-            Assert.Throws<AggregateException>(() => client.t().Wait());
+            Assert.Throws<AggregateException>(() => client.UploadTextLibrary().Wait());
             Settings.Default.PortalMode = "none";
             Assert.Null(ClientOf(form));
         }

@@ -53,7 +53,7 @@ public class SketchClientTests
     {
         string path = Path.GetTempFileName();
         SketchDocument document = AreaFigureTests.Document();
-        document.ak().Add(new LayerProperties("S1 Walls", false));
+        document.Layers().Add(new LayerProperties("S1 Walls", false));
         document.GetPages().GetAt(1).Source.Georef.Points.Add(new GeoReferencePoint { SketchX = 10, SketchY = 2.5 });
         document.Save(path);
         ISketchClient client = SketchApplication.Start(new Bootstrap());

@@ -29,13 +29,13 @@ internal abstract class CadEntityBase
         context.Entities.Add((GraphicItem)record);
     }
 
-    internal IEntityRecord ah()
+    internal IEntityRecord Record()
     {
         return record;
     }
 
     /// <summary>The layer name.</summary>
-    internal string al()
+    internal string LayerName()
     {
         return CadEntity != null ? CadEntity.Layer : layer;
     }

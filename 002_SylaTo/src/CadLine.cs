@@ -1,15 +1,13 @@
-using System.Runtime.CompilerServices;
-
 [System.Serializable]
 internal class CadLine : CadEntityBase
 {
 	public CadLine()
-		: base((IEntityRecord)new LineDefinition())
+		: base(new LineDefinition())
 	{
 	}
 
 	internal CadLine(LineDefinition definition)
-		: base((IEntityRecord)definition)
+		: base(definition)
 	{
 	}
 
@@ -20,20 +18,19 @@ internal class CadLine : CadEntityBase
 
 	internal sealed override AxfEntity BuildGeometry(CoordinateTransform transform)
 	{
-		LineSnapshot okVar = GeometryFactory.f(CadEntity);
+		LineSnapshot line = GeometryFactory.CreateLine(CadEntity);
 		// Both endpoints are mapped through the same transform, so start and end stay in one
 		// coordinate space.
-		okVar.a = GeometryFactory.b(this.Definition().a8().Position.b(transform));
-		okVar.b = GeometryFactory.b(this.Definition().ba().Position.b(transform));
-		okVar.i = this.al();
-		return okVar;
+		line.a = GeometryFactory.CreateVertex(this.Definition().Start().Position.Scale(transform));
+		line.b = GeometryFactory.CreateVertex(this.Definition().End().Position.Scale(transform));
+		line.Layer = this.LayerName();
+		return line;
 	}
 
-	[SpecialName]
 	internal LineDefinition Definition()
 	{
 		// Assumes the stored record is a LineDefinition; the cast throws InvalidCastException if
 		// the base holds another record type.
-		return (LineDefinition)this.ah();
+		return (LineDefinition)this.Record();
 	}
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Runs the edit commands of a document and keeps them as undoable edits: the commands run
-/// between bm() and EndEdit() undo and redo together.
+/// between BeginEdit() and EndEdit() undo and redo together.
 /// </summary>
 public abstract class CommandHost
 {
@@ -23,7 +23,7 @@ public abstract class CommandHost
     /// <summary>
     /// Begins an edit; edits begun inside it belong to it.
     /// </summary>
-    public void bm()
+    public void BeginEdit()
     {
         if (depth++ == 0)
         {
@@ -53,9 +53,9 @@ public abstract class CommandHost
     /// <summary>
     /// Runs a command as part of the open edit, or as an edit of its own.
     /// </summary>
-    public void a(IEditCommand command)
+    public void Run(IEditCommand command)
     {
-        bm();
+        BeginEdit();
         command.Run();
         open.Add(command);
         EndEdit();

@@ -79,7 +79,7 @@ internal abstract class DropTargetBase
         Point2D at = Read(new Point(x, y));
         SketchLabel label = new SketchLabel { Text = text, Position = new SketchPoint(at.X, at.Y), TextSize = 12d / host.View.ZoomLevel };
         ItemList<SketchLabel> labels = host.Page.Source.Text;
-        host.Document.a(new ValueCommand<bool>(true, add =>
+        host.Document.Run(new ValueCommand<bool>(true, add =>
         {
             if (add)
             {

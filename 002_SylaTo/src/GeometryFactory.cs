@@ -8,7 +8,7 @@ internal static class GeometryFactory
     /// <summary>
     /// A new line entity on the layer of the entity it replaces, if any.
     /// </summary>
-    internal static LineSnapshot f(AxfEntity source)
+    internal static LineSnapshot CreateLine(AxfEntity source)
     {
         LineSnapshot line = new LineSnapshot();
         if (source != null)
@@ -21,7 +21,7 @@ internal static class GeometryFactory
     /// <summary>
     /// A file point at the given position.
     /// </summary>
-    internal static AxfVertex b(Point2D position)
+    internal static AxfVertex CreateVertex(Point2D position)
     {
         return new AxfVertex(position.X, position.Y, 0.0);
     }

@@ -53,25 +53,25 @@ public class LayerVisibility
 		floorVisible = new BitArray(100, defaultValue: true);
 		layersByFloor = new Dictionary<int, NameList<string>>();
 		layersBySection = new Dictionary<int, NameList<string>>();
-		foreach (LayerProperties item in this.document.ak())
+		foreach (LayerProperties item in this.document.Layers())
 		{
 			// Each layer is filed under one section and under every floor its name lists.
-			LayerKeyParser k = LayerKeyParser.a(item.Name);
+			LayerKeyParser k = LayerKeyParser.Parse(item.Name);
 			NameList<string> value;
-			if (layersBySection.TryGetValue(k.a(), out value))
+			if (layersBySection.TryGetValue(k.Section(), out value))
 			{
-				value.a(item.Name);
+				value.Add(item.Name);
 			}
 			else
 			{
-				layersBySection.Add(k.a(), new NameList<string>(new string[1] { item.Name }));
+				layersBySection.Add(k.Section(), new NameList<string>(new string[1] { item.Name }));
 			}
-			foreach (int item2 in k.b())
+			foreach (int item2 in k.Floors())
 			{
 				NameList<string> value2;
 				if (layersByFloor.TryGetValue(item2, out value2))
 				{
-					value2.a(item.Name);
+					value2.Add(item.Name);
 					continue;
 				}
 				layersByFloor.Add(item2, new NameList<string>(new string[1] { item.Name }));
@@ -90,8 +90,8 @@ public class LayerVisibility
 		if (visible != sectionVisible[section])
 		{
 			bool hidden = !visible;
-			document.bm();
-			((CommandHost)document).a(new ValueCommand<bool>(visible, value =>
+			document.BeginEdit();
+			document.Run(new ValueCommand<bool>(visible, value =>
 			{
 				// Applying the command stores the value and returns its opposite, which is what
 				// undo then applies.
@@ -101,7 +101,7 @@ public class LayerVisibility
 			// A section that no layer name parsed to changes no layers.
 			NameList<string> names;
 			layersBySection.TryGetValue(section, out names);
-			document.ak().b(from s in names ?? Enumerable.Empty<string>()
+			document.Layers().SetHidden(from s in names ?? Enumerable.Empty<string>()
 				select new LayerProperties(s, hidden));
 			document.EndEdit();
 		}
@@ -116,15 +116,15 @@ public class LayerVisibility
 		if (visible != floorVisible[floor])
 		{
 			bool hidden = !visible;
-			document.bm();
-			((CommandHost)document).a(new ValueCommand<bool>(visible, value =>
+			document.BeginEdit();
+			document.Run(new ValueCommand<bool>(visible, value =>
 			{
 				floorVisible[floor] = value;
 				return !value;
 			}));
 			NameList<string> names;
 			layersByFloor.TryGetValue(floor, out names);
-			document.ak().b(from s in names ?? Enumerable.Empty<string>()
+			document.Layers().SetHidden(from s in names ?? Enumerable.Empty<string>()
 				select new LayerProperties(s, hidden));
 			document.EndEdit();
 		}

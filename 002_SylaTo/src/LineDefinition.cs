@@ -32,13 +32,13 @@ public sealed class LineDefinition : Geometry, IEntityRecord
     }
 
     /// <summary>The start vertex.</summary>
-    public Vertex2D a8()
+    public Vertex2D Start()
     {
         return start;
     }
 
     /// <summary>The end vertex.</summary>
-    public Vertex2D ba()
+    public Vertex2D End()
     {
         return end;
     }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using SylaTo.Axf;
 
 /// <summary>
-/// A line entity from point a to point b; i is its layer.
+/// A line entity from point a to point b.
 /// </summary>
 [Serializable]
 public sealed class LineSnapshot : AxfEntity
@@ -11,13 +11,6 @@ public sealed class LineSnapshot : AxfEntity
     public AxfVertex a = new AxfVertex(0.0, 0.0, 0.0);
 
     public AxfVertex b = new AxfVertex(0.0, 0.0, 0.0);
-
-    [Newtonsoft.Json.JsonIgnore]
-    public string i
-    {
-        get { return Layer; }
-        set { Layer = value; }
-    }
 
     public LineSnapshot()
         : base(AxfCadID.Line)

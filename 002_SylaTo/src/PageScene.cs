@@ -38,7 +38,7 @@ internal sealed class PageScene
         for (int index = 0; index < source.Entities.Count; index++)
         {
             AxfEntity entity = source.Entities[index];
-            if (document.ak().IsHidden(entity.Layer))
+            if (document.Layers().IsHidden(entity.Layer))
             {
                 continue;
             }

@@ -8,7 +8,7 @@ using Nexus.Properties;
 
 internal partial class RibbonHostForm : DevComponents.DotNetBar.Office2007RibbonForm, IRibbonHost, IEventSource, IDisposable, IFormState, IEventRegistry, ICommandSource, IRibbonHost2, IWin32Window, IReadingSet, IEventNotifier
 {
-	private delegate void BoolHandler(bool A_0);
+	private delegate void BoolHandler(bool value);
 
 	/// <summary>
 	/// async void so the UI thread stays free during the upload; every exception from the awaited
@@ -20,7 +20,7 @@ internal partial class RibbonHostForm : DevComponents.DotNetBar.Office2007Ribbon
 		{
 			// Asks the user to set up a portal, then rereads the setting so that cancelling stops
 			// here.
-			this.u();
+			this.SetUpPortal();
 			if (Settings.Default.PortalMode == "none")
 			{
 				return;
@@ -28,19 +28,19 @@ internal partial class RibbonHostForm : DevComponents.DotNetBar.Office2007Ribbon
 		}
 		// A null result means there is nothing to upload to, so the method returns without any
 		// message.
-		if (this.bt() == null)
+		if (this.CreatePortalClient() == null)
 		{
 			return;
 		}
 		try
 		{
-			await this.bt().t();
+			await this.CreatePortalClient().UploadTextLibrary();
 			MessageBox.Show(this, "The Text Library was uploaded to your ApexPortal.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 		}
 		catch (Exception exception)
 		{
 			MessageBox.Show(this, "Sorry, but the Text Library could not be uploaded to your ApexPortal.\n\n" + exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-			RibbonHostForm.ddd.Error("Error uploading Text Library to the ApexPortal", exception);
+			RibbonHostForm.Log.Error("Error uploading Text Library to the ApexPortal", exception);
 		}
 	}
 }

@@ -17,7 +17,7 @@ using SylaTo;
 /// </summary>
 internal partial class RibbonHostForm
 {
-    internal static readonly ILog ddd = LogManager.GetLogger(typeof(RibbonHostForm));
+    internal static readonly ILog Log = LogManager.GetLogger(typeof(RibbonHostForm));
 
     private EventHandler handler01;
 
@@ -176,7 +176,7 @@ internal partial class RibbonHostForm
         }
         catch (Exception e) when (e is InvalidFormatException || e is IOException || e is UnauthorizedAccessException)
         {
-            ddd.Error("Error opening " + path, e);
+            Log.Error("Error opening " + path, e);
             MessageBox.Show(this, "The sketch could not be opened.\n\n" + e.Message, "Open", MessageBoxButtons.OK, MessageBoxIcon.Hand);
         }
     }
@@ -204,7 +204,7 @@ internal partial class RibbonHostForm
         }
         catch (Exception e)
         {
-            ddd.Error("The web integration could not start", e);
+            Log.Error("The web integration could not start", e);
             return null;
         }
     }
@@ -233,8 +233,8 @@ internal partial class RibbonHostForm
         events.Document = document;
         events.OnLoaded();
         layers = new LayerVisibility(document);
-        FillLayerMenu(sectionsMenu, k => new[] { k.a() }, layers.SectionVisibility().Length, SectionVisible, (n, v) => layers.SetSectionVisible(n, v), c => layers.SectionCount = c);
-        FillLayerMenu(floorsMenu, k => k.b(), layers.FloorVisibility().Length, FloorVisible, (n, v) => layers.SetFloorVisible(n, v), c => layers.FloorCount = c);
+        FillLayerMenu(sectionsMenu, k => new[] { k.Section() }, layers.SectionVisibility().Length, SectionVisible, (n, v) => layers.SetSectionVisible(n, v), c => layers.SectionCount = c);
+        FillLayerMenu(floorsMenu, k => k.Floors(), layers.FloorVisibility().Length, FloorVisible, (n, v) => layers.SetFloorVisible(n, v), c => layers.FloorCount = c);
         Text = "Sketch - " + (document.FileName == null ? "Untitled" : Path.GetFileName(document.FileName));
     }
 
@@ -249,7 +249,7 @@ internal partial class RibbonHostForm
     /// </summary>
     private void FillLayerMenu(ToolStripMenuItem menu, Func<LayerKeyParser, IEnumerable<int>> numbers, int limit, Func<int, bool> visible, Action<int, bool> setVisible, Action<int> setCount)
     {
-        List<int> found = host.Document.ak().SelectMany(l => numbers(LayerKeyParser.a(l.Name))).Where(n => n > 0 && n < limit).Distinct().OrderBy(n => n).ToList();
+        List<int> found = host.Document.Layers().SelectMany(l => numbers(LayerKeyParser.Parse(l.Name))).Where(n => n > 0 && n < limit).Distinct().OrderBy(n => n).ToList();
         setCount(found.Count == 0 ? 0 : found.Max());
         menu.DropDownItems.Clear();
         foreach (int number in found)
@@ -301,7 +301,7 @@ internal partial class RibbonHostForm
         }
         catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is InvalidFormatException)
         {
-            ddd.Error("Error saving " + path, e);
+            Log.Error("Error saving " + path, e);
             MessageBox.Show(this, "The sketch could not be saved.\n\n" + e.Message, "Save", MessageBoxButtons.OK, MessageBoxIcon.Hand);
         }
     }
@@ -362,7 +362,7 @@ internal partial class RibbonHostForm
     /// <summary>
     /// Asks for the web portal's address; OK keeps it and turns the portal on.
     /// </summary>
-    private void u()
+    private void SetUpPortal()
     {
         using (Form dialog = new Form { Text = "Set up the portal", FormBorderStyle = FormBorderStyle.FixedDialog, ClientSize = new Size(420, 90), StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false })
         {
@@ -385,7 +385,7 @@ internal partial class RibbonHostForm
     /// <summary>
     /// The portal client for the configured address, or null when there is none.
     /// </summary>
-    private PortalClient bt()
+    private PortalClient CreatePortalClient()
     {
         Uri uri;
         if (Settings.Default.PortalMode == "none" || !Uri.TryCreate(Settings.Default.PortalUrl, UriKind.Absolute, out uri))

@@ -5,11 +5,9 @@ private GraphicItem item;
 internal SceneLeaf(GraphicItem graphicItem) {
 item = graphicItem;
 }
-[global::System.Runtime.CompilerServices.SpecialName]
 public GraphicItem GetItem() {
 return item;
 }
-[global::System.Runtime.CompilerServices.SpecialName]
 public void SetItem(GraphicItem value) {
 item = value;
 }

@@ -19,14 +19,14 @@ namespace SylaTo
 		/// Gives the layers of the given names the given hidden flags, each change a command of the
 		/// host's open edit.
 		/// </summary>
-		public void b(IEnumerable<LayerProperties> changes)
+		public void SetHidden(IEnumerable<LayerProperties> changes)
 		{
 			foreach (LayerProperties change in changes)
 			{
 				LayerProperties layer = this.FirstOrDefault(l => l.Name == change.Name);
 				if (layer != null && layer.Hidden != change.Hidden)
 				{
-					host.a(new ValueCommand<bool>(change.Hidden, hidden =>
+					host.Run(new ValueCommand<bool>(change.Hidden, hidden =>
 					{
 						bool previous = layer.Hidden;
 						layer.Hidden = hidden;

@@ -14,7 +14,7 @@ namespace SylaTo
 		private readonly List<int> floors = new List<int>();
 
 		/// <summary>Parses a layer name.</summary>
-		public static LayerKeyParser a(string name)
+		public static LayerKeyParser Parse(string name)
 		{
 			LayerKeyParser key = new LayerKeyParser();
 			foreach (string word in name.Split(' ', '_', '-'))
@@ -38,13 +38,13 @@ namespace SylaTo
 		}
 
 		/// <summary>The section.</summary>
-		public int a()
+		public int Section()
 		{
 			return section;
 		}
 
 		/// <summary>The floors.</summary>
-		public IEnumerable<int> b()
+		public IEnumerable<int> Floors()
 		{
 			return floors;
 		}

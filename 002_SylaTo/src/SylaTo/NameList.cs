@@ -16,7 +16,7 @@ namespace SylaTo
 		}
 
 		/// <summary>Adds an item.</summary>
-		public void a(T item)
+		public void Add(T item)
 		{
 			items.Add(item);
 		}

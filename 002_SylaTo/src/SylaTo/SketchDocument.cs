@@ -58,7 +58,7 @@ namespace SylaTo
 		}
 
 		/// <summary>The layers.</summary>
-		public LayerCollection ak()
+		public LayerCollection Layers()
 		{
 			return layers;
 		}

@@ -27,7 +27,7 @@ namespace Nexus.Portal
 		/// <summary>
 		/// Uploads the text library file.
 		/// </summary>
-		public Task t()
+		public Task UploadTextLibrary()
 		{
 			return Send(PortalMessage.UploadTextLibrary(File.ReadAllText(textLibraryPath)));
 		}

@@ -50,7 +50,7 @@ namespace Apex.CAD.SceneGraph
         /// <summary>
         /// Scales each coordinate by the matching component of the vector.
         /// </summary>
-        public Point2D b(CoordinateTransform transform)
+        public Point2D Scale(CoordinateTransform transform)
         {
             return new Point2D(X * transform.GetWidth(), Y * transform.GetHeight());
         }

@@ -361,7 +361,7 @@ namespace Apex.CAD.SceneGraph
             {
                 using (Pen pen = CreatePen(state.Color, state.Alpha, ToPixels(state.LineWidth)))
                 {
-                    graphics.DrawLine(pen, ToDevice(line.a8().Position), ToDevice(line.ba().Position));
+                    graphics.DrawLine(pen, ToDevice(line.Start().Position), ToDevice(line.End().Position));
                 }
             }
         }

@@ -47,7 +47,7 @@ namespace Apex.Integration.Server
 					{
 						return;
 					}
-					document.a(new ValueCommand<bool>(true, remove =>
+					document.Run(new ValueCommand<bool>(true, remove =>
 					{
 						if (remove)
 						{
@@ -62,7 +62,7 @@ namespace Apex.Integration.Server
 					sink?.OnAreaRemoved(new SketchItemEventArgs(document.GetPages().IndexOf(page), area.GetIndex()));
 				},
 				TagReader = () => record.Tags.Select(t => new TagProxy(t.Name, t.Value)).ToArray(),
-				TagWriter = tags => document.a(new ValueCommand<List<AreaTag>>(tags.Select(t => new AreaTag(t.Name, t.Value)).ToList(), value =>
+				TagWriter = tags => document.Run(new ValueCommand<List<AreaTag>>(tags.Select(t => new AreaTag(t.Name, t.Value)).ToList(), value =>
 				{
 					List<AreaTag> replaced = record.Tags;
 					record.Tags = value;

@@ -121,7 +121,7 @@ namespace Apex.Integration.Server
 
 		public ISketchLayerCollection GetLayers()
 		{
-			return new SketchLayerCollection(document.ak().Select(l => (ISketchLayer)new SketchLayer(l.Name, l.Hidden)));
+			return new SketchLayerCollection(document.Layers().Select(l => (ISketchLayer)new SketchLayer(l.Name, l.Hidden)));
 		}
 
 		/// <summary>
@@ -129,8 +129,8 @@ namespace Apex.Integration.Server
 		/// </summary>
 		public void SetLayers(ISketchLayerCollection layers)
 		{
-			document.bm();
-			document.ak().b(layers.Cast<ISketchLayer>().Select(l => new LayerProperties(l.Name, l.Hidden)).ToList());
+			document.BeginEdit();
+			document.Layers().SetHidden(layers.Cast<ISketchLayer>().Select(l => new LayerProperties(l.Name, l.Hidden)).ToList());
 			document.EndEdit();
 		}
 	}
