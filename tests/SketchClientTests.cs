@@ -16,7 +16,7 @@ public class SketchClientTests
     /// </summary>
     private sealed class Bootstrap : IBootstrapProvider
     {
-        public static readonly string Folder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../002_SylaTo/bin/Debug/net48"));
+        public static readonly string Folder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../SylaTo/bin/Debug/net48"));
 
         public Configuration Configuration { get; } = new Configuration { Port = PortalTests.FreePort() };
 
