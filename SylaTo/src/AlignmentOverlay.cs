@@ -17,14 +17,14 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
 
   public static readonly Color GuideColor = Color.Gray;
 
-  public AlignmentOverlay(ToolHost mainForm)
+  public AlignmentOverlay(ToolHost host)
     : base("alignment-overlay")
   {
-    this.host = mainForm;
+    this.host = host;
     this.regions = new HitRegionIndex();
     this.regions.SetView(this.host.ZoomArea.HomeView);
     this.zoom = this.host.ZoomArea.Zoom;
-    mainForm.ZoomArea.TransformationChanged += new EventHandler(this.OnTransformationChanged);
+    host.ZoomArea.TransformationChanged += new EventHandler(this.OnTransformationChanged);
     this.Modifiers.Add(ColorModifier.Normal(), LinePatternModifier.Create(KnownLinePattern.Dashed), PenWidthModifier.Create((byte) 128));
     this.AddChild(new EntityContext("alignment-dots"));
     this.AddChild(new EntityContext("expanded-alignment-dots"));
@@ -109,16 +109,16 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
   /// Hit regions are stored in screen units scaled by zoom. When the zoom changes they are rescaled
   /// by the ratio; for example, going from zoom 2 to 4 multiplies them by 2.
   /// </summary>
-  private void OnTransformationChanged(object obj, EventArgs e)
+  private void OnTransformationChanged(object sender, EventArgs e)
   {
     this.regions.SetView(this.host.ZoomArea.HomeView);
-    double num = this.host.ZoomArea.Zoom;
+    double newZoom = this.host.ZoomArea.Zoom;
     // An unchanged zoom returns early, which also avoids rescaling by 1.
-    if (num == this.zoom)
+    if (newZoom == this.zoom)
       return;
-    float scale = (float) (num / this.zoom);
+    float scale = (float) (newZoom / this.zoom);
     this.regions.Rescale(scale);
-    this.zoom = num;
+    this.zoom = newZoom;
   }
 
   /// <summary>
@@ -134,14 +134,14 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
     this.regions.LoadPoints(0.5f, this.ProjectGroup(points));
     if (styleIndex >= 0)
     {
-      EntityContext t = new EntityContext(this.CreateStyle(styleIndex), points, ChildGraphSortOrder.Unsorted);
-      this.GetChild(0).AddChild(t);
+      EntityContext context = new EntityContext(this.CreateStyle(styleIndex), points, ChildGraphSortOrder.Unsorted);
+      this.GetChild(0).AddChild(context);
     }
     else
     {
-      EntityContext t = new EntityContext(new EntityStyle(), points, ChildGraphSortOrder.Unsorted);
-      t.Modifiers.Set(VisibilityModifier.Hidden);
-      this.GetChild(0).AddChild(t);
+      EntityContext context = new EntityContext(new EntityStyle(), points, ChildGraphSortOrder.Unsorted);
+      context.Modifiers.Set(VisibilityModifier.Hidden);
+      this.GetChild(0).AddChild(context);
     }
   }
 
@@ -168,10 +168,10 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
   /// The same vertex is keyed by Y for horizontal guides and by X for vertical ones, so ShowGuide
   /// can find every point lying on a guide.
   /// </summary>
-  public void RegisterGuide(Vertex2D deviceCoords)
+  public void RegisterGuide(Vertex2D point)
   {
-    this.horizontalGuides.Add(deviceCoords.Y, deviceCoords);
-    this.verticalGuides.Add(deviceCoords.X, deviceCoords);
+    this.horizontalGuides.Add(point.Y, point);
+    this.verticalGuides.Add(point.X, point);
   }
 
   /// <summary>
@@ -194,20 +194,18 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
     foreach (double key in this.horizontalGuides.Keys)
     {
       GuideLine guide = new GuideLine(GuideOrientation.Horizontal, key);
-      double num1 = key * factor;
-      PointF P1 = RenderTarget.ToPointF(new Point2D(left, num1));
-      PointF P2 = RenderTarget.ToPointF(new Point2D(right, num1));
-      float scale = 0.0f;
-      this.regions.AddLine(P1, P2, scale, guide);
+      double y = key * factor;
+      PointF start = RenderTarget.ToPointF(new Point2D(left, y));
+      PointF end = RenderTarget.ToPointF(new Point2D(right, y));
+      this.regions.AddLine(start, end, 0.0f, guide);
     }
     foreach (double key in this.verticalGuides.Keys)
     {
       GuideLine guide = new GuideLine(GuideOrientation.Vertical, key);
-      double num = key * factor;
-      PointF P1 = RenderTarget.ToPointF(new Point2D(num, bottom));
-      PointF P2 = RenderTarget.ToPointF(new Point2D(num, top));
-      float scale = 0.0f;
-      this.regions.AddLine(P1, P2, scale, guide);
+      double x = key * factor;
+      PointF start = RenderTarget.ToPointF(new Point2D(x, bottom));
+      PointF end = RenderTarget.ToPointF(new Point2D(x, top));
+      this.regions.AddLine(start, end, 0.0f, guide);
     }
     this.regions.Pack();
   }
@@ -262,7 +260,7 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
   public void ShowOverlay()
   {
     // The pen scale is recomputed on every show so it follows the current unit-to-pixel ratio.
-    this.Modifiers.Set(new PenScaleModifier((double) (this.host.View.HorizontalUnitInPixels * 0.0625f * 0.5f)));
+    this.Modifiers.Set(new PenScaleModifier(this.host.View.HorizontalUnitInPixels * 0.0625f * 0.5f));
     if (this.host.Scene.Contains(this))
       return;
     this.host.Scene.AddChild(this);
@@ -276,13 +274,13 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
     scene.RemoveChild(this);
   }
 
-  private static int CompareDistance(Vertex2D A_0, Vertex2D A_1)
+  private static int CompareDistance(Vertex2D first, Vertex2D second)
   {
-    double num1 = AlignmentOverlay.sortOrigin.DistanceTo(A_0.Position);
-    double num2 = AlignmentOverlay.sortOrigin.DistanceTo(A_1.Position);
-    if (num1 < num2)
+    double firstDistance = AlignmentOverlay.sortOrigin.DistanceTo(first.Position);
+    double secondDistance = AlignmentOverlay.sortOrigin.DistanceTo(second.Position);
+    if (firstDistance < secondDistance)
       return -1;
-    if (num1 > num2)
+    if (firstDistance > secondDistance)
       return 1;
     return 0;
   }
@@ -408,23 +406,23 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
     private double snapX = double.NaN;
     private double snapY = double.NaN;
 
-    public AlignmentTool(AlignmentOverlay A_0, ToolHost A_1)
-      : base(A_0.regions, 200f, true)
+    public AlignmentTool(AlignmentOverlay owner, ToolHost host)
+      : base(owner.regions, HandleSize, true)
     {
-      this.Owner = A_0;
-      this.host = A_1;
+      this.Owner = owner;
+      this.host = host;
     }
 
-    public override void OnAttach(InputProcessing A_0)
+    public override void OnAttach(InputProcessing input)
     {
-      base.OnAttach(A_0);
+      base.OnAttach(input);
       this.InputController.Placement += new EventHandler<PlacementEventArgs>(this.OnInputControllerPlacement);
     }
 
-    public override void OnDetach(InputProcessing A_0)
+    public override void OnDetach(InputProcessing input)
     {
       this.InputController.Placement -= new EventHandler<PlacementEventArgs>(this.OnInputControllerPlacement);
-      base.OnDetach(A_0);
+      base.OnDetach(input);
     }
 
     /// <summary>
@@ -439,66 +437,64 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
       this.snapX = double.NaN;
     }
 
-    bool IInputDeviceControl.OnKeyPress(IInputProcessingElement A_0, Apex.Disto.KeyPressEventArgs A_1)
+    bool IInputDeviceControl.OnKeyPress(IInputProcessingElement source, Apex.Disto.KeyPressEventArgs e)
     {
       return false;
     }
 
-    bool IInputDeviceControl.OnMeasured(IInputProcessingElement A_0, Apex.Disto.MeasuredEventArgs A_1)
+    bool IInputDeviceControl.OnMeasured(IInputProcessingElement source, Apex.Disto.MeasuredEventArgs e)
     {
       Vertex2D reference = this.PointOverConstrainedPoint as Vertex2D;
       this.IsHoverArmed = reference != null;
       // A measurement commits the hovered point only on Key3, and only when no serial response is
       // pending, so it cannot overlap a running exchange.
-      if (this.IsHoverArmed && ((Apex.Disto.KeyPressEventArgs) A_1).Key == Apex.Disto.DeviceKey.Key3 && !this.host.Serial.ExpectingResponse)
+      if (this.IsHoverArmed && e.Key == Apex.Disto.DeviceKey.Key3 && !this.host.Serial.ExpectingResponse)
         this.OnCommitted(new PendingEventArgs(reference));
       return false;
     }
 
-    void IViewAttachedBehavior.OnAttach(InputProcessing A_0)
+    void IViewAttachedBehavior.OnAttach(InputProcessing input)
     {
-      this.OnAttach(A_0);
-      ToolHost toolHost = (ToolHost) A_0.Host;
+      this.OnAttach(input);
+      ToolHost toolHost = (ToolHost) input.Host;
       toolHost.View.ZoomChanged += new EventHandler(this.OnZoomTransformationChanged);
       // The tool's scale keeps the 200-unit handle at a constant on-screen size; for example, at
       // zoom 2 the scale is 100.
-      this.Scale = 200f / toolHost.View.ZoomLevel;
+      this.Scale = HandleSize / toolHost.View.ZoomLevel;
     }
 
-    void IViewAttachedBehavior.OnDetach(InputProcessing A_0)
+    void IViewAttachedBehavior.OnDetach(InputProcessing input)
     {
-      ((ToolHost) A_0.Host).View.ZoomChanged -= new EventHandler(this.OnZoomTransformationChanged);
-      this.OnDetach(A_0);
+      ((ToolHost) input.Host).View.ZoomChanged -= new EventHandler(this.OnZoomTransformationChanged);
+      this.OnDetach(input);
     }
 
-    private void OnZoomTransformationChanged(object A_0, EventArgs A_1)
+    private void OnZoomTransformationChanged(object sender, EventArgs e)
     {
-      this.Scale = 200f / ((CanvasView) A_0).ZoomLevel;
+      this.Scale = HandleSize / ((CanvasView) sender).ZoomLevel;
     }
 
-    private void OnCancelled(PendingEventArgs A_0)
+    private void OnCancelled(PendingEventArgs e)
     {
-      this.Cancelled?.Invoke(this, A_0);
+      this.Cancelled?.Invoke(this, e);
     }
 
-    private void OnCommitted(PendingEventArgs A_0)
+    private void OnCommitted(PendingEventArgs e)
     {
-      this.Committed?.Invoke(this, A_0);
+      this.Committed?.Invoke(this, e);
     }
 
     /// <summary>
     /// For each axis, the nearest guide line among the candidate regions is picked. Its value
     /// becomes the snap coordinate that AlignmentTransform applies to that axis.
     /// </summary>
-    protected override void OnCursorMove(CursorMoveEventArgs A_0)
+    protected override void OnCursorMove(CursorMoveEventArgs e)
     {
-      Point2D deviceCoords = this.host.View.ToDeviceCoords(A_0.Point);
-      GuideLine structure1;
-      structure1 = default (GuideLine);
-      GuideLine structure2;
-      structure2 = default (GuideLine);
-      double num1 = double.PositiveInfinity;
-      double num2 = double.PositiveInfinity;
+      Point2D deviceCoords = this.host.View.ToDeviceCoords(e.Point);
+      GuideLine vertical = default (GuideLine);
+      GuideLine horizontal = default (GuideLine);
+      double verticalDistance = double.PositiveInfinity;
+      double horizontalDistance = double.PositiveInfinity;
       foreach (CanvasRegion canvasRegion in this.EnumeratePossibleRegions())
       {
         if (canvasRegion.Type == InputRegionType.LineSegment)
@@ -506,20 +502,20 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
           GuideLine guide = (GuideLine) canvasRegion.Cookie;
           if (guide.Orientation == GuideOrientation.Vertical)
           {
-            double num3 = Math.Abs(deviceCoords.X - guide.Value);
-            if (num3 < num1)
+            double distance = Math.Abs(deviceCoords.X - guide.Value);
+            if (distance < verticalDistance)
             {
-              structure1 = guide;
-              num1 = num3;
+              vertical = guide;
+              verticalDistance = distance;
             }
           }
           else
           {
-            double num3 = Math.Abs(deviceCoords.Y - guide.Value);
-            if (num3 < num2)
+            double distance = Math.Abs(deviceCoords.Y - guide.Value);
+            if (distance < horizontalDistance)
             {
-              structure2 = guide;
-              num2 = num3;
+              horizontal = guide;
+              horizontalDistance = distance;
             }
           }
         }
@@ -531,25 +527,25 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
       this.snapX = double.NaN;
       // The default GuideLine counts as "not found" only if the default Orientation value is
       // neither Horizontal nor Vertical; otherwise a default guide would be shown and snapped to.
-      if (structure2.Orientation == GuideOrientation.Horizontal)
+      if (horizontal.Orientation == GuideOrientation.Horizontal)
       {
-        this.Owner.ShowGuide(structure2);
-        this.snapY = structure2.Value;
+        this.Owner.ShowGuide(horizontal);
+        this.snapY = horizontal.Value;
       }
-      if (structure1.Orientation == GuideOrientation.Vertical)
+      if (vertical.Orientation == GuideOrientation.Vertical)
       {
-        this.Owner.ShowGuide(structure1);
-        this.snapX = structure1.Value;
+        this.Owner.ShowGuide(vertical);
+        this.snapX = vertical.Value;
       }
       this.host.View.Invalidate();
-      base.OnCursorMove(A_0);
+      base.OnCursorMove(e);
     }
 
-    protected override CanvasRegion HitTest(System.Drawing.Point A_0, IEnumerable<CanvasRegion> A_1)
+    protected override CanvasRegion HitTest(System.Drawing.Point point, IEnumerable<CanvasRegion> regions)
     {
       System.Drawing.Point[] points = new System.Drawing.Point[1]
       {
-        A_0
+        point
       };
       this.InputController.WorldToDevice.TransformPoints(points);
       RectangularRegion captured = this.Cursor as RectangularRegion;
@@ -557,53 +553,53 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
       // hit jumping to a neighbouring point in the middle of a drag.
       if (captured != null && this.InputController.IsActive(captured) && captured.ContainsPoint(points[0]))
         return captured;
-      double num1 = double.PositiveInfinity;
-      int num2 = 0;
-      CanvasRegion canvasRegion1 = null;
-      foreach (CanvasRegion region in A_1)
+      double bestDistance = double.PositiveInfinity;
+      int bestPriority = 0;
+      CanvasRegion best = null;
+      foreach (CanvasRegion region in regions)
       {
         // Line regions are skipped here; guides affect the cursor only through snapping in
         // OnCursorMove and are never returned as hits.
         if (region.Type != InputRegionType.LineSegment)
         {
           AlignmentAnchor anchor = region.Cookie as AlignmentAnchor;
-          int num3;
+          int priority;
           if (anchor == null)
-            num3 = 80;
+            priority = 80;
           else
-            num3 = anchor.Priority;
+            priority = anchor.Priority;
           PointF anyPointInExtent = ((RectangularRegion) region).GetAnyPointInExtent();
-          float num4 = anyPointInExtent.X - points[0].X;
-          float num5 = anyPointInExtent.Y - points[0].Y;
+          float dx = anyPointInExtent.X - points[0].X;
+          float dy = anyPointInExtent.Y - points[0].Y;
           // Squared distance is enough for ordering and avoids a square root. For example, offsets
           // of 3 and 4 give 25.
-          double num6 = (double) num4 * (double) num4 + (double) num5 * (double) num5;
+          double distance = (double) dx * (double) dx + (double) dy * (double) dy;
           // Higher priority always wins over distance; distance decides only between regions of
           // equal priority. Plain vertices count as priority 80, and a region with priority 0 or
           // less is never chosen because the best-so-far starts at 0.
-          if (num3 > num2)
+          if (priority > bestPriority)
           {
-            num2 = num3;
-            canvasRegion1 = region;
-            num1 = num6;
+            bestPriority = priority;
+            best = region;
+            bestDistance = distance;
           }
-          else if (num3 == num2 && num6 < num1)
+          else if (priority == bestPriority && distance < bestDistance)
           {
-            num1 = num6;
-            canvasRegion1 = region;
+            bestDistance = distance;
+            best = region;
           }
         }
       }
-      return canvasRegion1;
+      return best;
     }
 
-    protected override void OnRegionMouseDown(RegionMouseEventArgs A_0)
+    protected override void OnRegionMouseDown(RegionMouseEventArgs e)
     {
-      if (A_0.RegionHit.Invalid)
+      if (e.RegionHit.Invalid)
         return;
-      if (A_0.RegionHit.Type == InputRegionType.Circle)
+      if (e.RegionHit.Type == InputRegionType.Circle)
       {
-        Vertex2D point = A_0.RegionHit.Cookie as Vertex2D;
+        Vertex2D point = e.RegionHit.Cookie as Vertex2D;
         if (point != null)
         {
           AlignmentAnchor anchor = point as AlignmentAnchor;
@@ -612,18 +608,18 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
             LineDefinition line = new LineDefinition(point, anchor.LineDirection);
             this.Owner.Entities.Add(line);
           }
-          ((RectangularRegion) A_0.RegionHit).SetMinimumPixelDimension(200f / this.Owner.host.View.ZoomLevel);
+          ((RectangularRegion) e.RegionHit).SetMinimumPixelDimension(HandleSize / this.Owner.host.View.ZoomLevel);
           this.InputController.Refresh();
           this.Owner.HighlightPoint(point);
           this.Owner.host.View.Invalidate();
         }
       }
-      base.OnRegionMouseDown(A_0);
+      base.OnRegionMouseDown(e);
     }
 
-    protected override void OnRegionMouseUp(RegionMouseEventArgs A_0)
+    protected override void OnRegionMouseUp(RegionMouseEventArgs e)
     {
-      RectangularRegion region = A_0.RegionHit as RectangularRegion;
+      RectangularRegion region = e.RegionHit as RectangularRegion;
       if (region != null)
       {
         // The Owner's own Entities hold only the temporary direction line added on mouse down, so
@@ -633,26 +629,25 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
         this.Owner.host.View.Invalidate();
         if (this.InputController.IsActive(region))
         {
-          float num = 0.0f;
-          region.SetMinimumPixelDimension(num);
+          region.SetMinimumPixelDimension(0.0f);
           this.InputController.Refresh();
         }
       }
-      base.OnRegionMouseUp(A_0);
+      base.OnRegionMouseUp(e);
     }
 
-    public bool OnCursorDown(InkInputDevice A_0, Microsoft.Ink.InkCollectorCursorDownEventArgs A_1)
+    public bool OnCursorDown(InkInputDevice device, Microsoft.Ink.InkCollectorCursorDownEventArgs e)
     {
       this.pendingItem = this.PointOverConstrainedPoint as Vertex2D;
       return false;
     }
 
-    public bool OnCursorInRange(InkInputDevice A_0, Microsoft.Ink.InkCollectorCursorInRangeEventArgs A_1)
+    public bool OnCursorInRange(InkInputDevice device, Microsoft.Ink.InkCollectorCursorInRangeEventArgs e)
     {
       return false;
     }
 
-    public bool OnCursorOutOfRange(InkInputDevice A_0, Microsoft.Ink.InkCollectorCursorOutOfRangeEventArgs A_1)
+    public bool OnCursorOutOfRange(InkInputDevice device, Microsoft.Ink.InkCollectorCursorOutOfRangeEventArgs e)
     {
       return false;
     }
@@ -661,17 +656,17 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
     /// Only the stroke that follows a Tap is forwarded to the default ink handler. The flag is
     /// cleared first so one tap forwards a single stroke.
     /// </summary>
-    public bool OnStroke(InkInputDevice A_0, Microsoft.Ink.InkCollectorStrokeEventArgs A_1)
+    public bool OnStroke(InkInputDevice device, Microsoft.Ink.InkCollectorStrokeEventArgs e)
     {
       if (this.tapArmed)
       {
         this.tapArmed = false;
-        return DefaultInkHandler.Instance.OnStroke(A_0, A_1);
+        return DefaultInkHandler.Instance.OnStroke(device, e);
       }
       return false;
     }
 
-    public bool OnGesture(InkInputDevice A_0, Microsoft.Ink.InkCollectorGestureEventArgs A_1)
+    public bool OnGesture(InkInputDevice device, Microsoft.Ink.InkCollectorGestureEventArgs e)
     {
       return false;
     }
@@ -680,10 +675,10 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
     /// pendingItem is captured at cursor-down. A Tap raises Cancelled and a Drag raises Committed
     /// for that point, and both consume it so a later gesture cannot reuse it.
     /// </summary>
-    public bool OnSystemGesture(InkInputDevice A_0, Microsoft.Ink.InkCollectorSystemGestureEventArgs A_1)
+    public bool OnSystemGesture(InkInputDevice device, Microsoft.Ink.InkCollectorSystemGestureEventArgs e)
     {
       Vertex2D reference = this.pendingItem;
-      switch (A_1.Id)
+      switch (e.Id)
       {
         case Microsoft.Ink.SystemGesture.Tap:
           this.tapArmed = true;
@@ -691,10 +686,10 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
           this.IsHoverArmed = reference != null;
           if (this.IsHoverArmed)
           {
-            PendingEventArgs e = new PendingEventArgs(reference);
-            this.OnCancelled(e);
+            PendingEventArgs pending = new PendingEventArgs(reference);
+            this.OnCancelled(pending);
             // Handlers can set Cancel to mark the tap as handled by the return value.
-            return e.Cancel;
+            return pending.Cancel;
           }
           return false;
         case Microsoft.Ink.SystemGesture.Drag:
@@ -710,17 +705,17 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
       }
     }
 
-    public bool OnDeviceKey(IInputSource A_0, DeviceKeyEventArgs A_1)
+    public bool OnDeviceKey(IInputSource source, DeviceKeyEventArgs e)
     {
       return false;
     }
 
-    public bool OnDeviceConnected(IInputSource A_0, EventArgs A_1)
+    public bool OnDeviceConnected(IInputSource source, EventArgs e)
     {
       return false;
     }
 
-    public bool OnDeviceTrigger(IInputSource A_0, EventArgs A_1)
+    public bool OnDeviceTrigger(IInputSource source, EventArgs e)
     {
       Vertex2D reference = this.PointOverConstrainedPoint as Vertex2D;
       this.IsHoverArmed = reference != null;
@@ -731,22 +726,22 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
       return false;
     }
 
-    public bool OnDeviceValue(IInputSource A_0, DeviceValueEventArgs A_1)
+    public bool OnDeviceValue(IInputSource source, DeviceValueEventArgs e)
     {
       return false;
     }
 
-    public bool OnDeviceDisconnected(IInputSource A_0, EventArgs A_1)
+    public bool OnDeviceDisconnected(IInputSource source, EventArgs e)
     {
       return false;
     }
 
-    public bool OnDeviceIdle(IInputSource A_0, EventArgs A_1)
+    public bool OnDeviceIdle(IInputSource source, EventArgs e)
     {
       return false;
     }
 
-    public bool OnDeviceButton(IInputSource A_0, DeviceButtonEventArgs A_1)
+    public bool OnDeviceButton(IInputSource source, DeviceButtonEventArgs e)
     {
       return false;
     }
@@ -760,17 +755,17 @@ internal sealed class AlignmentOverlay : EntityContext, IDisposable
     {
       private readonly AlignmentOverlay.AlignmentTool tool;
 
-      public AlignmentTransform(AlignmentOverlay.AlignmentTool A_0, ViewDecorator A_1)
-        : base(A_1)
+      public AlignmentTransform(AlignmentOverlay.AlignmentTool tool, ViewDecorator decorated)
+        : base(decorated)
       {
-        this.tool = A_0;
+        this.tool = tool;
       }
 
-      public override Point2D ToDeviceCoords(Point2D A_0)
+      public override Point2D ToDeviceCoords(Point2D point)
       {
         if (!(this.tool.Cursor is RectangularRegion))
         {
-          Point2D deviceCoords = this.InstanceBeingDecorated.ToDeviceCoords(A_0);
+          Point2D deviceCoords = this.InstanceBeingDecorated.ToDeviceCoords(point);
           // The X and Y snaps are applied independently: either guide alone fixes one axis, and
           // both together pin the cursor to the guides' intersection.
           if (!double.IsNaN(this.tool.snapY))
