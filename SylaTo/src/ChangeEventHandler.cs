@@ -5,4 +5,4 @@ using System.Runtime.InteropServices;
 /// delegate types.
 /// </summary>
 [ComVisible(true)]
-public delegate void ChangeEventHandler(object sender, x1 e);
+public delegate void ChangeEventHandler(object sender, ChangeEventArgs e);

@@ -4,4 +4,4 @@ using System.Runtime.InteropServices;
 /// Exposed to COM, so renaming this delegate or changing its signature affects COM callers.
 /// </summary>
 [ComVisible(true)]
-public delegate void DataEventHandler(object sender, x0 e);
+public delegate void DataEventHandler(object sender, DataEventArgs e);

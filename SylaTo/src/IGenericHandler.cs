@@ -4,10 +4,10 @@ using System.Runtime.InteropServices;
 [ComVisible(false)]
 public interface IGenericHandler
 {
-	bool OnGenericEvent(vi sender, EventArgs e);
+	bool OnGenericEvent(GenericEventSource sender, EventArgs e);
 	/// <summary>
-	/// The self-referencing constraint requires T to derive from vs of T itself.
+	/// The self-referencing constraint requires T to derive from IHandledItem of T itself.
 	/// </summary>
-	bool HandleItem<T>(vi sender, T item) where T : vs<T>;
-	bool HandleItemAsync<T>(vi sender, T item) where T : vs<T>;
+	bool HandleItem<T>(GenericEventSource sender, T item) where T : IHandledItem<T>;
+	bool HandleItemAsync<T>(GenericEventSource sender, T item) where T : IHandledItem<T>;
 }

@@ -8,10 +8,10 @@ using Microsoft.Ink;
 [ComVisible(true)]
 public interface IInkCollectorHandler
 {
-	bool OnCursorDown(wp collector, InkCollectorCursorDownEventArgs e);
-	bool OnCursorInRange(wp collector, InkCollectorCursorInRangeEventArgs e);
-	bool OnCursorOutOfRange(wp collector, InkCollectorCursorOutOfRangeEventArgs e);
-	bool OnGesture(wp collector, InkCollectorGestureEventArgs e);
-	bool OnStroke(wp collector, InkCollectorStrokeEventArgs e);
-	bool OnSystemGesture(wp collector, InkCollectorSystemGestureEventArgs e);
+	bool OnCursorDown(InkCollector collector, InkCollectorCursorDownEventArgs e);
+	bool OnCursorInRange(InkCollector collector, InkCollectorCursorInRangeEventArgs e);
+	bool OnCursorOutOfRange(InkCollector collector, InkCollectorCursorOutOfRangeEventArgs e);
+	bool OnGesture(InkCollector collector, InkCollectorGestureEventArgs e);
+	bool OnStroke(InkCollector collector, InkCollectorStrokeEventArgs e);
+	bool OnSystemGesture(InkCollector collector, InkCollectorSystemGestureEventArgs e);
 }

@@ -8,6 +8,6 @@ using Apex.Disto;
 [ComVisible(false)]
 public interface IMeasureInputHandler
 {
-	bool OnKeyPressMeasure(uo device, KeyPressEventArgs e);
-	bool OnMeasured(uo device, MeasuredEventArgs e);
+	bool OnKeyPressMeasure(IMeasuringDevice device, KeyPressEventArgs e);
+	bool OnMeasured(IMeasuringDevice device, MeasuredEventArgs e);
 }

@@ -6,6 +6,6 @@ public interface IMouseCaptureHandler
 	/// <summary>
 	/// These return void, so unlike the other handlers they cannot report a result.
 	/// </summary>
-	void OnCaptureStart(v6 sender);
-	void OnCaptureEnd(v6 sender);
+	void OnCaptureStart(MouseEventSource sender);
+	void OnCaptureEnd(MouseEventSource sender);
 }

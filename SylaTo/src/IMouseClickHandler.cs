@@ -7,5 +7,5 @@ using System.Runtime.InteropServices;
 [ComVisible(false)]
 public interface IMouseClickHandler
 {
-	bool OnMouseClick(v6 sender, MouseEventArgs e);
+	bool OnMouseClick(MouseEventSource sender, MouseEventArgs e);
 }

@@ -7,7 +7,7 @@ public interface IMouseDragHandler
 	/// <summary>
 	/// OnDragOver takes its own argument type instead of MouseEventArgs.
 	/// </summary>
-	bool OnDragStart(v6 sender, MouseEventArgs e);
-	bool OnDragEnd(v6 sender, MouseEventArgs e);
-	bool OnDragOver(v6 sender, v4 e);
+	bool OnDragStart(MouseEventSource sender, MouseEventArgs e);
+	bool OnDragEnd(MouseEventSource sender, MouseEventArgs e);
+	bool OnDragOver(MouseEventSource sender, DragEventArgs e);
 }

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
 /// <summary>
@@ -6,5 +7,5 @@ using System.Runtime.InteropServices;
 [ComVisible(false)]
 public interface IMouseDragHandlerExtended : IMouseDragHandler
 {
-	bool OnDragDrop(v6 sender, v4 e);
+	bool OnDragDrop(MouseEventSource sender, DragEventArgs e);
 }

@@ -7,11 +7,11 @@ public interface IPageEventListener
 	/// <summary>
 	/// Only load, resize and dirty carry their own argument types; the rest take plain EventArgs.
 	/// </summary>
-	bool OnPageLoaded(un page, ug e);
-	bool OnPageShown(un page, EventArgs e);
-	bool OnPageHidden(un page, EventArgs e);
-	bool OnPageResized(un page, uh e);
-	bool OnPageClosing(un page, EventArgs e);
-	bool OnPageClosed(un page, EventArgs e);
-	bool OnPageDirty(un page, uk e);
+	bool OnPageLoaded(PageEventSource page, PageLoadedEventArgs e);
+	bool OnPageShown(PageEventSource page, EventArgs e);
+	bool OnPageHidden(PageEventSource page, EventArgs e);
+	bool OnPageResized(PageEventSource page, PageResizedEventArgs e);
+	bool OnPageClosing(PageEventSource page, EventArgs e);
+	bool OnPageClosed(PageEventSource page, EventArgs e);
+	bool OnPageDirty(PageEventSource page, PageDirtyEventArgs e);
 }

@@ -7,7 +7,7 @@ public interface IRecordHandlerAlt
 	/// This interface is kept apart from IRecordHandlerMain, so a class can take insert, update and
 	/// remove alone.
 	/// </summary>
-	bool OnRecordInsert(vm sender, us e);
-	bool OnRecordUpdate(vm sender, us e);
-	bool OnRecordRemove(vm sender, us e);
+	bool OnRecordInsert(RecordSource sender, RecordEventArgs e);
+	bool OnRecordUpdate(RecordSource sender, RecordEventArgs e);
+	bool OnRecordRemove(RecordSource sender, RecordEventArgs e);
 }

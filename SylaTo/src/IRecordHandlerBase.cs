@@ -6,7 +6,7 @@ public interface IRecordHandlerBase
 	/// <summary>
 	/// These methods have the same signatures as the other record handler interfaces.
 	/// </summary>
-	bool HandleFirst(vm sender, us e);
-	bool HandleSecond(vm sender, us e);
-	bool HandleThird(vm sender, us e);
+	bool HandleFirst(RecordSource sender, RecordEventArgs e);
+	bool HandleSecond(RecordSource sender, RecordEventArgs e);
+	bool HandleThird(RecordSource sender, RecordEventArgs e);
 }

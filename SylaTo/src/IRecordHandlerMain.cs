@@ -6,7 +6,7 @@ public interface IRecordHandlerMain
 	/// <summary>
 	/// All three methods take the same sender and argument types.
 	/// </summary>
-	bool OnRecordOpen(vm sender, us e);
-	bool OnRecordChange(vm sender, us e);
-	bool OnRecordClose(vm sender, us e);
+	bool OnRecordOpen(RecordSource sender, RecordEventArgs e);
+	bool OnRecordChange(RecordSource sender, RecordEventArgs e);
+	bool OnRecordClose(RecordSource sender, RecordEventArgs e);
 }

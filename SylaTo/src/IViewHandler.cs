@@ -1,4 +1,4 @@
 using System.Runtime.InteropServices;
 
 [ComVisible(false)]
-public delegate void IViewHandler(object sender, wz e);
+public delegate void IViewHandler(object sender, ViewHandledEventArgs e);

@@ -5,4 +5,4 @@ using System.Runtime.InteropServices;
 /// delegate type.
 /// </summary>
 [ComVisible(true)]
-public delegate void RefreshEventHandler(object sender, x1 e);
+public delegate void RefreshEventHandler(object sender, ChangeEventArgs e);

@@ -4,4 +4,4 @@ using System.Runtime.InteropServices;
 /// Exposed to COM, so any signature change reaches COM callers too.
 /// </summary>
 [ComVisible(true)]
-public delegate void SelectionEventHandler(object sender, xz e);
+public delegate void SelectionEventHandler(object sender, SelectionEventArgs e);

@@ -6,4 +6,4 @@ using System.Runtime.InteropServices;
 /// </summary>
 [ComVisible(false)]
 [Serializable]
-public delegate void SerializedEventHandler(object sender, wl e);
+public delegate void SerializedEventHandler(object sender, SerializedEventArgs e);

@@ -1,6 +1,6 @@
 /// <summary>
 /// Argument type named in handler signatures; it carries no data of its own.
 /// </summary>
-public sealed class zv
+public sealed class ChangeEventArgs
 {
 }

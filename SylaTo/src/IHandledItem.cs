@@ -1,6 +1,6 @@
 /// <summary>
 /// Constraint of items handled by IGenericHandler.
 /// </summary>
-public interface vs<T>
+public interface IHandledItem<T>
 {
 }

@@ -1,6 +1,0 @@
-/// <summary>
-/// Argument type named in handler signatures; it carries no data of its own.
-/// </summary>
-public sealed class vz
-{
-}
