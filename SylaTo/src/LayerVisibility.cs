@@ -53,28 +53,28 @@ public class LayerVisibility
 		floorVisible = new BitArray(100, defaultValue: true);
 		layersByFloor = new Dictionary<int, NameList<string>>();
 		layersBySection = new Dictionary<int, NameList<string>>();
-		foreach (LayerProperties item in this.document.Layers())
+		foreach (LayerProperties layer in this.document.Layers())
 		{
 			// Each layer is filed under one section and under every floor its name lists.
-			LayerKeyParser k = LayerKeyParser.Parse(item.Name);
-			NameList<string> value;
-			if (layersBySection.TryGetValue(k.Section(), out value))
+			LayerKeyParser key = LayerKeyParser.Parse(layer.Name);
+			NameList<string> sectionLayers;
+			if (layersBySection.TryGetValue(key.Section(), out sectionLayers))
 			{
-				value.Add(item.Name);
+				sectionLayers.Add(layer.Name);
 			}
 			else
 			{
-				layersBySection.Add(k.Section(), new NameList<string>(new string[1] { item.Name }));
+				layersBySection.Add(key.Section(), new NameList<string>(new string[1] { layer.Name }));
 			}
-			foreach (int item2 in k.Floors())
+			foreach (int floor in key.Floors())
 			{
-				NameList<string> value2;
-				if (layersByFloor.TryGetValue(item2, out value2))
+				NameList<string> floorLayers;
+				if (layersByFloor.TryGetValue(floor, out floorLayers))
 				{
-					value2.Add(item.Name);
+					floorLayers.Add(layer.Name);
 					continue;
 				}
-				layersByFloor.Add(item2, new NameList<string>(new string[1] { item.Name }));
+				layersByFloor.Add(floor, new NameList<string>(new string[1] { layer.Name }));
 			}
 		}
 	}

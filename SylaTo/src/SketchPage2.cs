@@ -25,20 +25,20 @@ CustomCreationConverter<AxfEntity>
     object
     ReadJson(JsonReader jsonReader, System.Type type, object existingValue, JsonSerializer jsonSerializer)
     {
-        var obj
+        var token
         =
         JToken.ReadFrom(jsonReader);
 
-        var jtoken = obj[ "CadID"];
+        var cadIdToken = token[ "CadID"];
 
         // When CadID is absent the entity is built as a vertex.
         cadId
         =
-        jtoken == null
+        cadIdToken == null
         ?
         AxfCadID.Vertex
         :
-        jtoken.
+        cadIdToken.
         ToObject
         <
         AxfCadID
@@ -49,7 +49,7 @@ CustomCreationConverter<AxfEntity>
         .
         ReadJson
         (
-        obj
+        token
         .
         CreateReader
         (), 
@@ -203,7 +203,7 @@ IPageSerializable
     BackgroundImage;
 
     private readonly int
-    OKgraphicsIndex;
+    graphicsHeader;
 
     private Georeference
     m_georef;
@@ -299,9 +299,9 @@ IPageSerializable
         Read
         (
         reader, 
-        (_1, _2) =>
+        (r, fileVersion) =>
             new Area
-            (_1, _2), 
+            (r, fileVersion), 
         version
         );
 
@@ -313,13 +313,13 @@ IPageSerializable
         Read
         (
         reader, 
-        (_1, _2) =>
+        (r, index) =>
             new SketchLabel
-            (_1, _2)
+            (r, index)
         );
 
         // The header value is only kept so Write can emit it unchanged.
-        OKgraphicsIndex
+        graphicsHeader
         =
 
         ItemList
@@ -434,14 +434,14 @@ IPageSerializable
 
             (
             SketchLabel
-            lbl
+            label
             in
             Text
             )
             {
                 var property
                 =
-                lbl
+                label
                 .
                 Property;
 
@@ -455,7 +455,7 @@ IPageSerializable
                     name;
                 }
 
-                lbl
+                label
                 .
                 TextSize
                 =
@@ -473,7 +473,7 @@ IPageSerializable
         Read
         (
         reader, 
-        _1 =>
+        r =>
         {
             var entity
 
@@ -483,7 +483,7 @@ IPageSerializable
             .
             Read
             (
-            _1
+            r
             );
 
             // Entities whose layer name fails validation are moved to layer "0".
@@ -512,8 +512,8 @@ IPageSerializable
         Read
         (
         reader, 
-        _1 =>
-        new Block(_1)
+        r =>
+        new Block(r)
         );
 
         if(ver >= 32)
@@ -542,7 +542,7 @@ IPageSerializable
             true
             );
 
-            var v
+            var value
             =
             ValueOfUserDef
             (
@@ -551,14 +551,14 @@ IPageSerializable
             );
 
             // If the key is missing, ViewZoom keeps NaN, which means it is not set.
-            if(v != null)
+            if(value != null)
             {
                 ViewZoom
                 =
-                (float)v;
+                (float)value;
             }
 
-            v
+            value
             =
             ValueOfUserDef
             (
@@ -566,13 +566,13 @@ IPageSerializable
             true
             );
 
-            if(v != null)
+            if(value != null)
             {
                 ViewCenter
                 =
                 SketchPoint.Parse
                 (
-                v
+                value
                 .
                 ToString()
                 );
@@ -633,13 +633,13 @@ IPageSerializable
                 }
 
                 {
-                    var e1
+                    var boundaryEntity
                     =
                     Entities[boundary];
 
                     // A non-polyline entity at the index with a polyline just before it is also
                     // taken to mean the indices are one-based.
-                    if(e1.CadID
+                    if(boundaryEntity.CadID
                     !=
                     AxfCadID.Polyline
                     &&
@@ -739,7 +739,7 @@ IPageSerializable
         WriteHeader
         (
         writer, 
-        OKgraphicsIndex);
+        graphicsHeader);
 
         var version = writer.
         GetVersion
