@@ -33,41 +33,40 @@ sealed class CorsMessageInspector : IDispatchMessageInspector
 
     public object AfterReceiveRequest(ref Message request, IClientChannel channel, InstanceContext instanceContext)
     {
-        HttpRequestMessageProperty httpRequestMessageProperty = (request.Properties["httpRequest"] as HttpRequestMessageProperty);
+        HttpRequestMessageProperty httpRequest = (request.Properties["httpRequest"] as HttpRequestMessageProperty);
         // A null list disables the origin check, so every origin is accepted.
         if (this.TrustedOrigins != null)
         {
-            string text = httpRequestMessageProperty.Headers.Get("Origin");
-            if (text == null)
+            string origin = httpRequest.Headers.Get("Origin");
+            if (origin == null)
             {
                 // A missing Origin header is compared as the literal string "null", so listing
                 // "null" admits requests without one.
-                text = "null";
+                origin = "null";
             }
             // Origins match case-insensitively; a request from an unlisted origin throws before
             // dispatch.
-            if (!Enumerable.Contains(this.TrustedOrigins, text, StringComparer.OrdinalIgnoreCase))
+            if (!Enumerable.Contains(this.TrustedOrigins, origin, StringComparer.OrdinalIgnoreCase))
             {
-                throw new InvalidOperationException(text + " is not a trusted site (see Trusted Sites setting).");
+                throw new InvalidOperationException(origin + " is not a trusted site (see Trusted Sites setting).");
             }
         }
         // Passed to BeforeSendReply as correlation state, marking a preflight request.
-        bool flag = httpRequestMessageProperty.Method.Equals("OPTIONS", StringComparison.Ordinal);
-        return flag;
+        return httpRequest.Method.Equals("OPTIONS", StringComparison.Ordinal);
     }
 
     public void BeforeSendReply(ref Message reply, object correlationState)
     {
-        HttpResponseMessageProperty httpResponseMessageProperty = (reply.Properties["httpResponse"] as HttpResponseMessageProperty);
-        foreach (KeyValuePair<string, string> keyValuePair in this.responseHeaders)
+        HttpResponseMessageProperty httpResponse = (reply.Properties["httpResponse"] as HttpResponseMessageProperty);
+        foreach (KeyValuePair<string, string> header in this.responseHeaders)
         {
             // Headers are added to every reply, preflight or not.
-            httpResponseMessageProperty.Headers.Add(keyValuePair.Key, keyValuePair.Value);
+            httpResponse.Headers.Add(header.Key, header.Value);
         }
         if (correlationState is bool && (bool)correlationState)
         {
             // Preflight replies are answered with 204 and no body.
-            httpResponseMessageProperty.StatusCode = HttpStatusCode.NoContent;
+            httpResponse.StatusCode = HttpStatusCode.NoContent;
         }
     }
 }

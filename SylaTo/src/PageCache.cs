@@ -31,43 +31,43 @@ public sealed class PageCache : ContentBase
     /// <returns>Instance containing the page to work with.</returns>
     public static PageCache Load (string path)
     {
-        PageCache autocad = new PageCache();
-        using (Stream str = File.OpenRead(path))
-        using (BinaryDataReader hlp = new BinaryDataReader(str, false))
+        PageCache page = new PageCache();
+        using (Stream stream = File.OpenRead(path))
+        using (BinaryDataReader reader = new BinaryDataReader(stream, false))
         {
-            FileHeader sh = autocad.Header;
+            FileHeader header = page.Header;
             // The type check below relies on the header being read first.
-            sh.ReadInFrom(hlp, -1);
+            header.ReadInFrom(reader, -1);
 
-            TypeIdentifier typeID = sh.TypeID;
+            TypeIdentifier typeID = header.TypeID;
             if (typeID != TypeIdentifier.Standard)
                 throw new InvalidFormatException($"Invalid type identifier: {typeID}");
 
-            byte ver = sh.Version;
+            byte ver = header.Version;
             // Version 2 and later store the two scales right after the header, and version 3 adds
             // transparency, extra flags and an extra value after them; fields absent from older
             // files keep their defaults.
             if (ver >= 2)
             {
-                double scale1 = hlp.ReadDouble(),
-                    scale2 = hlp.ReadDouble();
+                double xScale = reader.ReadDouble(),
+                    yScale = reader.ReadDouble();
                 // A stored scale of zero means unset and becomes 1, so a file with 0 and 2.5 loads
                 // as XScale 1, YScale 2.5.
-                autocad.XScale = scale1 != 0 ? scale1 : 1;
-                autocad.YScale = scale2 != 0 ? scale2 : 1;
+                page.XScale = xScale != 0 ? xScale : 1;
+                page.YScale = yScale != 0 ? yScale : 1;
                 if (ver >= 3)
                 {
-                    autocad.transparent = hlp.ReadInt32();
-                    autocad.ExtraFlags = hlp.ReadInt32();
-                    autocad.extraValue = hlp.ReadDouble();
+                    page.transparent = reader.ReadInt32();
+                    page.ExtraFlags = reader.ReadInt32();
+                    page.extraValue = reader.ReadDouble();
                 }
             }
 
             // Blocks always follow the optional fields, so those must be read first to reach the
             // block data.
-            autocad.Blocks = BlockList<Block>.Read(hlp, h => new Block(h));
+            page.Blocks = BlockList<Block>.Read(reader, r => new Block(r));
         }
 
-        return autocad;
+        return page;
     }
 }

@@ -750,15 +750,15 @@ IPageSerializable
         {
             writer
             .
-            Write((double)Scale);
+            Write(Scale);
 
             writer
             .
-            Write((double)PrintWidth);
+            Write(PrintWidth);
 
             writer
             .
-            Write((double)PrintHeight);
+            Write(PrintHeight);
 
             if(version >= 14)
             {
@@ -820,7 +820,7 @@ IPageSerializable
         {
             // The start position is recorded so the block length can be set once all user
             // definitions are written.
-            var endOfMeAgain_1
+            var start
             =
             GetMarchPosition();
 
@@ -882,7 +882,7 @@ IPageSerializable
             GetMarchPosition()
             -
 
-            endOfMeAgain_1);
+            start);
         }
     }
 
@@ -1146,7 +1146,7 @@ BackgroundImageSettings
 
 
     internal void
-    WriteTo(SketchPage2 graph)
+    WriteTo(SketchPage2 page)
     {
         if(Image != null
         &&
@@ -1161,7 +1161,7 @@ BackgroundImageSettings
         // If there is no image, nothing is written, including position, rotation and scale.
         if(Image != null)
         {
-            graph.AddUserDef
+            page.AddUserDef
             (
             new UserDef
             (
@@ -1172,7 +1172,7 @@ BackgroundImageSettings
         }
         else if(ImageRef != null)
         {
-            graph.AddUserDef
+            page.AddUserDef
             (
             new UserDef
             (
@@ -1191,7 +1191,7 @@ BackgroundImageSettings
         // Loading a missing key leaves the default in place.
         if(!Position.IsEmpty())
         {
-            graph.AddUserDef
+            page.AddUserDef
             (
             new UserDef
             (
@@ -1204,7 +1204,7 @@ BackgroundImageSettings
         if(Rotation != 0)
         {
             // G17 gives a string that parses back to the same double.
-            graph.AddUserDef
+            page.AddUserDef
             (
             new UserDef
             (
@@ -1220,7 +1220,7 @@ BackgroundImageSettings
         if(ImageScale != 1.0F)
         {
             // G9 gives a string that parses back to the same float.
-            graph.AddUserDef
+            page.AddUserDef
             (
             new UserDef
             (
