@@ -281,8 +281,7 @@ namespace Nexus.IntegrationWeb
 
 		public static string ToJson(SketchDocument sketch)
 		{
-			DefinedAreaData[] array = DefinedAreaData.FromSketch(sketch);
-			return JsonHelper.Serialize(array);
+			return JsonHelper.Serialize(DefinedAreaData.FromSketch(sketch));
 		}
 	}
 
@@ -307,12 +306,11 @@ namespace Nexus.IntegrationWeb
 		/// </summary>
 		public static SketchInfo FromSketch(SketchDocument sketch)
 		{
-			var ret = new SketchInfo()
+			return new SketchInfo()
 			{
 				PageCount = sketch.GetPages().Count,
 				Units = SylaTo.SketchLength.GetUnitsName(sketch.GetUnits(), false)
 			};
-			return ret;
 		}
 	}
 

@@ -14,11 +14,10 @@ namespace SylaTo.Sym {
         public double Z;
 
         // constructor
-        public SymPoint( double x, double y, double b ) {
-            // The third argument is named b but is stored in Z.
+        public SymPoint( double x, double y, double z ) {
             this.x = x;
             this.y = y;
-            this.Z = b;
+            this.Z = z;
         }
     }
 
